@@ -12,14 +12,13 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Collections.Concurrent;
-using Gavaghan.Geodesy;
 using GMap.NET;
 using GMap.NET.ObjectModel;
 using GMap.NET.WindowsForms;
 using GMap.NET.WindowsForms.Markers;
-using GMap.NET.WindowsForms.ToolTips;
 using LiveCharts.Defaults;
 using Newtonsoft.Json.Linq;
+using PPLib.GeoElevation.Model;
 using PPLib.Net;
 using RestSharp;
 using Vector = System.Windows.Vector;
@@ -515,7 +514,8 @@ namespace Demo.WindowsForms
             // On Windows shutdown, the worker cancellation and savetodisk are both skipped.
             if (e.CloseReason == CloseReason.WindowsShutDown) return;
 
-            Globals.pquit = true;
+            Global.pquit = true;
+            unregisterHotKeys();
             
             //shutdown terminaltcp client thread
             if (eventclient != null)

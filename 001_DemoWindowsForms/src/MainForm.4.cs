@@ -14,8 +14,6 @@ using GMap.NET;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsForms;
 using GMap.NET.WindowsForms.Markers;
-using GMap.NET.WindowsForms.ToolTips;
-using Gavaghan.Geodesy;
 using HamLibSharp;
 using MathNet.Numerics.LinearAlgebra;
 using Newtonsoft.Json;

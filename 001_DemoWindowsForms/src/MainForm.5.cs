@@ -10,10 +10,10 @@ using GMap.NET.WindowsForms;
 using GMap.NET.WindowsForms.Markers;
 using Demo.WindowsForms.Properties;
 using System.ComponentModel;
-using GMap.NET.WindowsForms.ToolTips;
 using System.Windows.Input;
 using RestSharp;
 using PPLib;
+using PPLib.GeoElevation.Model;
 
 using RestSharp.Serialization;
 using System.ComponentModel.Design;
@@ -27,8 +27,6 @@ using LineSeries = LiveCharts.Wpf.LineSeries;
 using SelectionMode = System.Windows.Forms.SelectionMode;
 using View = System.Windows.Forms.View;
 using LiveCharts.Defaults;
-using LiveCharts.Charts;
-using LiveCharts.Helpers;
 using MathNet.Numerics.LinearAlgebra.Single.Solvers;
 using System.Security.Cryptography;
 

@@ -12,8 +12,8 @@ namespace Demo.WindowsForms
    using GMap.NET;
    using GMap.NET.WindowsForms;
    using GMap.NET.WindowsForms.Markers;
-   using GMap.NET.WindowsForms.ToolTips;
    using PPLib;
+   using PPLib.GeoElevation.Model;
 
    public partial class MainForm : Form
    {

@@ -2,7 +2,6 @@ using GMap.NET;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsForms;
 using GMap.NET.WindowsForms.Markers;
-using GMap.NET.WindowsForms.ToolTips;
 using LiveCharts;
 using LiveCharts.Wpf;
 using MathNet.Numerics.LinearAlgebra;
@@ -892,7 +891,7 @@ namespace Demo.WindowsForms
         {
             // The box is widened outward to whole degrees with Floor and Ceiling, so the query
             // area covers the map; the exact bounds are applied again while parsing.
-            string clientString = "https://opensky-network.org/api/states/all?time=0&lamin=" + Convert.ToString(Math.Floor(minlat))
+            string clientString = Properties.Settings.Default.openSkyUrl + "?time=0&lamin=" + Convert.ToString(Math.Floor(minlat))
                                                                                              + "&lomin=" + Convert.ToString(Math.Floor(minlon))
                                                                                              + "&lamax=" + Convert.ToString(Math.Ceiling(maxlat))
                                                                                              + "&lomax=" + Convert.ToString(Math.Ceiling(maxlon));
@@ -934,7 +933,7 @@ namespace Demo.WindowsForms
             // outside the view are removed later by the bounds check. "0.#####" keeps up to five
             // decimals.
             string clientString = 
-                "https://adsb-proxy.example/lat/" + 
+                Properties.Settings.Default.adsbExchUrl + "/lat/" + 
                 Properties.Settings.Default.mapcenterLat.ToString("0.#####") + 
                 "/lon/" + 
                 Properties.Settings.Default.mapcenterLng.ToString("0.#####") + "/";

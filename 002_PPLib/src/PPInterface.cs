@@ -590,9 +590,12 @@ namespace PPLib
         private Object GetObject()
         {
             // GetActiveObject throws a COMException when no "Planeplotter.Document" object is
-            // registered as running. The constructor therefore fails unless the program is already
-            // open.
-            PPObject = Marshal.GetActiveObject("Planeplotter.Document");
+            // registered as running. Without COM (Mono throws NotImplementedException) the type
+            // "Planeplotter.Document" is created from the PlanePlotter assembly instead, which throws
+            // when that assembly is missing. The constructor therefore fails unless the program is
+            // there.
+            try { PPObject = Marshal.GetActiveObject("Planeplotter.Document"); }
+            catch (NotImplementedException) { PPObject = Activator.CreateInstance(Type.GetType("Planeplotter.Document, PlanePlotter", true)); }
             return PPObject;
         }
         #endregion

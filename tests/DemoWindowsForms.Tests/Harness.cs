@@ -1,0 +1,84 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Demo.WindowsForms;
+using Demo.WindowsForms.Properties;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DemoWindowsForms.Tests
+{
+    /// <summary>The main window as a test reaches it: WndProc and private members.</summary>
+    public class TestForm : MainForm
+    {
+        public void HotKey(int id)
+        {
+            Message m = Message.Create(Handle, 0x0312, (IntPtr)id, IntPtr.Zero);
+            WndProc(ref m);
+        }
+
+        public T Get<T>(string name) => (T)Member(name, null, false);
+        public void Set(string name, object value) => Member(name, value, true);
+        public TextBox Box(string name) => Get<TextBox>(name);
+
+        public object Call(string name, params object[] args)
+        {
+            MethodInfo method = typeof(MainForm).GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            try { return method.Invoke(this, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        /// <summary>Pumps the message queue until the condition holds; false on timeout.</summary>
+        public static bool Pump(Func<bool> until, int timeoutMs = 15000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!until())
+            {
+                if (watch.ElapsedMilliseconds > timeoutMs) return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        private object Member(string name, object value, bool set)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+            for (Type t = typeof(MainForm); t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, all);
+                if (field != null) { if (set) field.SetValue(this, value); return field.GetValue(this); }
+                PropertyInfo property = t.GetProperty(name, all);
+                if (property != null) { if (set) property.SetValue(this, value); return property.GetValue(this); }
+            }
+            throw new MissingMemberException(name);
+        }
+
+        /// <summary>
+        /// A shown main window on fresh settings, its files in a new temporary folder, with the
+        /// start-up path profile and midpoint lookups finished.
+        /// </summary>
+        internal static TestForm Open(Action<Settings> settings = null)
+        {
+            Settings.Default.Reset();
+            Settings.Default.userFilePath = NewTempDir();
+            settings?.Invoke(Settings.Default);
+            var form = new TestForm();
+            form.Show();
+            Pump(() => form.Get<BackgroundWorker>("backgroundWorker2").IsBusy == false && form.Get<BackgroundWorker>("backgroundWorker6").IsBusy == false);
+            return form;
+        }
+
+        public static string NewTempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "dwf-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+    }
+}
