@@ -217,6 +217,7 @@ namespace Demo.WindowsForms
             this.chart1.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("Terrain"));
             this.chart1.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("Home"));
             this.chart1.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("DX"));
+            this.chart1.Series.Add(new System.Windows.Forms.DataVisualization.Charting.Series("Plane"));
             this.chart1.Size = new System.Drawing.Size(446, 316);
             this.chart1.TabIndex = 1;
             // 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
@@ -72,6 +74,28 @@ namespace DemoWindowsForms.Tests
             form.Show();
             Pump(() => form.Get<BackgroundWorker>("backgroundWorker2").IsBusy == false && form.Get<BackgroundWorker>("backgroundWorker6").IsBusy == false);
             return form;
+        }
+
+        /// <summary>
+        /// Runs the action while every modal window it opens (message boxes, dialogs) is handed
+        /// to answer, which must close it; returns those windows' captions.
+        /// </summary>
+        public static List<string> WithDialogs(Action action, Action<Form> answer)
+        {
+            var seen = new List<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !seen.Contains(f)).ToList())
+                {
+                    seen.Add(f);
+                    answer(f);
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+            return seen.Select(f => f.Text).ToList();
         }
 
         public static string NewTempDir()
