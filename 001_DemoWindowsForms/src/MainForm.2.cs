@@ -676,7 +676,7 @@ namespace Demo.WindowsForms
 					seldist2path = distResultPath[0];
 					double timeToPath = seldist2path / ((m.Speed) / 1000);
 					seldist2pathStr = seldist2path.ToString("F2", CultureInfo.InvariantCulture) + " km";
-					TimeSpan dataPlaneTimeSpan = TimeSpan.FromHours(timeToPath);
+					TimeSpan dataPlaneTimeSpan = TimeSpan.FromSeconds(timeToPath);
 					seltimeToPath = string.Format("{0:D2}:{1:D2}", (int)dataPlaneTimeSpan.TotalMinutes, dataPlaneTimeSpan.Seconds);
 
 
