@@ -268,6 +268,13 @@ namespace GMap.NET.WindowsForms
             base.OnMouseUp(e);
         }
 
+        // The map takes the focus when the pointer enters it, so the wheel zooms without a click first.
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            Focus();
+            base.OnMouseEnter(e);
+        }
+
         protected override void OnMouseLeave(EventArgs e)
         {
             if (hovered != null)
