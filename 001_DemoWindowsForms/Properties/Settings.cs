@@ -16,6 +16,13 @@ namespace Demo.WindowsForms.Properties {
             }
         }
 
+        // Mono writes a setting never assigned as an empty value, which reads back as "" for a
+        // string: each is given its own value first, so that the value itself is written.
+        public override void Save() {
+            foreach (global::System.Configuration.SettingsProperty p in Properties) this[p.Name] = this[p.Name];
+            base.Save();
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("OpenSky")]
         public string server {
