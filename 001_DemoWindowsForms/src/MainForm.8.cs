@@ -243,6 +243,7 @@ namespace Demo.WindowsForms
                 dataplaneOverlay.Markers.Add(m);
             }
             if (!MainMap.Overlays.Contains(dataplaneOverlay)) MainMap.Overlays.Add(dataplaneOverlay);
+            radioButton50.Checked = true; // a replay ends live mode, as live mode ends a replay
             usingdata = true;
             newdata = true;
             firstdata = true;
