@@ -511,8 +511,8 @@ namespace Demo.WindowsForms
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
-            // On Windows shutdown, the worker cancellation and savetodisk are both skipped.
-            if (e.CloseReason == CloseReason.WindowsShutDown) return;
+            // On Windows shutdown, and when Application.Exit below raises these events again, cancelling and saving are skipped.
+            if (e.CloseReason == CloseReason.WindowsShutDown || e.CloseReason == CloseReason.ApplicationExitCall) return;
 
             Global.pquit = true;
             unregisterHotKeys();
