@@ -423,6 +423,7 @@ namespace Demo.WindowsForms
 						double[] DMc = GreatCircleDistVincenty(midpointlat, midpointlong, m.Position.Lat, m.Position.Lng, midpointalt, m.Altitude);
 						textBox11.Text = string.Format("{0:F1}", DMc[0]);
 						selplanemiddist = DMc[0];
+						Calculate_RF_Values(homeplanedist, dxplanedist, hrelelev, DXrelelev);
 
 						// A plane is "good" only when both skews are under alert2deg and it is
 						// within alert1km of the path midpoint.
@@ -785,6 +786,7 @@ namespace Demo.WindowsForms
 					double[] DMc = GreatCircleDistVincenty(midpointlat, midpointlong, Convert.ToDouble(Text14.Text, CultureInfo.InvariantCulture), Convert.ToDouble(Text16.Text, CultureInfo.InvariantCulture), midpointalt, altitude);
 					if (Check1a.Checked == false) textBox11.Text = string.Format("{0:F1}", DMc[0]);
 					selplanemiddist = DMc[0];
+					if (Check1a.Checked == false) Calculate_RF_Values(homeplanedist, dxplanedist, hrelelev, DXrelelev);
 
 					if ((Math.Abs(selhomeskew) < alert2deg) && (Math.Abs(seldxskew) < alert2deg))
 					{

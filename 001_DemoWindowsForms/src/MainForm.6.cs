@@ -885,6 +885,8 @@ namespace Demo.WindowsForms
                Console.WriteLine(d.ToString());
             }
          }
+         // The completion handler uses hometakeoff, so it must run after backgroundWorker4's.
+         while (backgroundWorker4.IsBusy) System.Threading.Thread.Sleep(10);
          e.Result = point_data;
       }
       /// <summary>
