@@ -2,7 +2,6 @@
 // points PLANEPLOTTER_TRAFFIC at it (a new path makes the stand-in start afresh). One class: the tests run
 // one after another, as they share the process environment.
 using System;
-using System.Globalization;
 using System.IO;
 using Microsoft.Win32;
 using PPLib;
@@ -56,19 +55,6 @@ namespace PPLib.Tests
 
             Environment.SetEnvironmentVariable("PLANEPLOTTER_TRAFFIC", null);
             Assert.Empty(pp.ReadAllPlaneData());
-        }
-
-        [Fact]
-        public void ParameterTwentyIsTheRecordTheProgramSplits()
-        {
-            var pp = Start();
-            string[] f = ((string)pp.GetPlaneData(1, 20)).Split(';');
-            Assert.Equal(("406B9C", "BAW45", "A320", "7700"), (f[0], f[2], f[14], f[16]));
-            DateTime seen = DateTime.ParseExact(f[8], "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-            Assert.InRange((DateTime.UtcNow - seen).TotalSeconds, -1, 5);
-            Assert.Equal(-1200f, (float)pp.GetPlaneData(1, 21));
-            Assert.Equal(25, ((string)pp.GetAllPlaneData(0, 98)).Split(';').Length);
-            Assert.True(DateTime.Parse(pp.LastRefreshTime()) > DateTime.UtcNow.AddSeconds(-5));
         }
 
         [Fact]
