@@ -91,6 +91,14 @@ namespace Demo.WindowsForms
                 userFilePath = Path.Combine(localAppData, "DemoWindowsForms");
                 Settings.Default.userFilePath = userFilePath;
             }
+            try
+            {
+                Directory.CreateDirectory(userFilePath);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.ToString());
+            }
             homebacklat = Settings.Default.homebacklat;
             homebacklong = Settings.Default.homebacklong;
             homebackalt = Settings.Default.homebackalt;
