@@ -70,7 +70,9 @@ namespace DemoWindowsForms.Tests
             Settings.Default.Reset();
             Settings.Default.userFilePath = NewTempDir();
             settings?.Invoke(Settings.Default);
-            var form = new TestForm();
+            // The map stands right of the screen's centre, where an untouched pointer rests, so only
+            // the tests' own mouse events reach it.
+            var form = new TestForm { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(1000, 40) };
             form.Show();
             Pump(() => form.Get<BackgroundWorker>("backgroundWorker2").IsBusy == false && form.Get<BackgroundWorker>("backgroundWorker6").IsBusy == false);
             return form;
