@@ -56,7 +56,7 @@ namespace Demo.WindowsForms
             {
                 foreach (FlightRadarData flight in fetched)
                 {
-                    DateTime fltime = DateTimeOffset.FromUnixTimeSeconds((long)double.Parse(flight.fltime, CultureInfo.InvariantCulture)).UtcDateTime;
+                    DateTime fltime = unixTime(flight.fltime);
                     double[] home = GreatCircleDistVincenty(homelat, homelong, flight.point.Lat, flight.point.Lng, homealttotal, flight.altitude);
                     double homeEl = One80divPi * Math.Atan((home[3] - 1000 * home[0] * home[0] / EffectiveRadioRadius) / (1000 * home[0]));
                     double[] dx = GreatCircleDistVincenty(dxlat, dxlong, flight.point.Lat, flight.point.Lng, dxalttotal, flight.altitude);
@@ -135,8 +135,7 @@ namespace Demo.WindowsForms
                     {
                         foreach (FlightRadarData f in planes)
                         {
-                            sw.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11},{12},{13}",
-                                f.hex, f.fltno, f.registr, recordTime(f), f.point.Lat, f.point.Lng, f.altitude, f.speed, f.bearing, f.vertsp, f.airtype, f.squawk, f.RCS, f.local ? 1 : 0));
+                            sw.WriteLine(string.Join(",", recordValues(f).Select(v => Convert.ToString(v, CultureInfo.InvariantCulture))));
                         }
                     }
                     return;
@@ -156,11 +155,11 @@ namespace Demo.WindowsForms
                 using (SQLiteTransaction transaction = Cnn.BeginTransaction())
                 using (Cmd = new SQLiteCommand("INSERT INTO planes (" + RecordColumns + ") VALUES (@" + RecordColumns.Replace(", ", ", @") + ")", Cnn, transaction))
                 {
+                    string[] columns = RecordColumns.Split(new[] { ", " }, StringSplitOptions.None);
                     foreach (FlightRadarData f in planes)
                     {
                         Cmd.Parameters.Clear();
-                        object[] values = { f.hex, f.fltno, f.registr, recordTime(f), f.point.Lat, f.point.Lng, f.altitude, f.speed, f.bearing, f.vertsp, f.airtype, f.squawk, f.RCS, f.local ? 1 : 0 };
-                        string[] columns = RecordColumns.Split(new[] { ", " }, StringSplitOptions.None);
+                        object[] values = recordValues(f);
                         for (int i = 0; i < columns.Length; i++) Cmd.Parameters.AddWithValue("@" + columns[i], values[i]);
                         Cmd.ExecuteNonQuery();
                     }
@@ -173,9 +172,21 @@ namespace Demo.WindowsForms
             }
         }
 
-        private static string recordTime(FlightRadarData f)
+        /// <summary>
+        /// A download's fltime (Unix seconds as text) as UTC.
+        /// </summary>
+        private static DateTime unixTime(string fltime)
         {
-            return DateTimeOffset.FromUnixTimeSeconds((long)double.Parse(f.fltime, CultureInfo.InvariantCulture)).UtcDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+            return DateTimeOffset.FromUnixTimeSeconds((long)double.Parse(fltime, CultureInfo.InvariantCulture)).UtcDateTime;
+        }
+
+        /// <summary>
+        /// One aircraft's values in the order of RecordColumns.
+        /// </summary>
+        private static object[] recordValues(FlightRadarData f)
+        {
+            return new object[] { f.hex, f.fltno, f.registr, unixTime(f.fltime).ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture), f.point.Lat, f.point.Lng,
+                f.altitude, f.speed, f.bearing, f.vertsp, f.airtype, f.squawk, f.RCS, f.local ? 1 : 0 };
         }
 
         private void selectDbFileBut_Click(object sender, EventArgs e)
