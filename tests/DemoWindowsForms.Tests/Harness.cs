@@ -100,6 +100,21 @@ namespace DemoWindowsForms.Tests
             return seen.Select(f => f.Text).ToList();
         }
 
+        /// <summary>Writes an SRTM3 tile under userFilePath: 1201 x 1201 big-endian int16, rows north to south.</summary>
+        public static void WriteTile(string userFilePath, string name, Func<int, int, short> heightAt)
+        {
+            string dir = Path.Combine(userFilePath, "ElevationData", "SRTM3");
+            Directory.CreateDirectory(dir);
+            var bytes = new byte[2 * 1201 * 1201];
+            for (int i = 0; i < 1201 * 1201; i++)
+            {
+                short h = heightAt(i / 1201, i % 1201);
+                bytes[2 * i] = (byte)(h >> 8);
+                bytes[2 * i + 1] = (byte)h;
+            }
+            File.WriteAllBytes(Path.Combine(dir, name + ".hgt"), bytes);
+        }
+
         public static string NewTempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "dwf-tests-" + Guid.NewGuid().ToString("N"));

@@ -17,10 +17,7 @@ namespace DemoWindowsForms.Tests
         // Key capture on; an SRTM3 tile N50E001 whose height is its row number.
         private static TestForm Open(Action<Settings> settings = null) => TestForm.Open(s =>
         {
-            var tile = new byte[2 * 1201 * 1201];
-            for (int i = 0; i < 1201 * 1201; i++) { tile[2 * i] = (byte)(i / 1201 >> 8); tile[2 * i + 1] = (byte)(i / 1201); }
-            Directory.CreateDirectory(Path.Combine(s.userFilePath, "ElevationData", "SRTM3"));
-            File.WriteAllBytes(Path.Combine(s.userFilePath, "ElevationData", "SRTM3", "N50E001.hgt"), tile);
+            TestForm.WriteTile(s.userFilePath, "N50E001", (row, column) => (short)row);
             s.keyCapture = true;
             settings?.Invoke(s);
         });

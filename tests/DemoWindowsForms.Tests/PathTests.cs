@@ -12,20 +12,8 @@ namespace DemoWindowsForms.Tests
 {
     public class PathTests
     {
-        // an SRTM3 tile: 1201 x 1201 big-endian int16, rows north to south
-        private static void Tile(TestForm form, string name, Func<int, short> heightOfRow)
-        {
-            string dir = Path.Combine(form.Get<string>("userFilePath"), "ElevationData", "SRTM3");
-            Directory.CreateDirectory(dir);
-            var bytes = new byte[2 * 1201 * 1201];
-            for (int i = 0; i < 1201 * 1201; i++)
-            {
-                short h = heightOfRow(i / 1201);
-                bytes[2 * i] = (byte)(h >> 8);
-                bytes[2 * i + 1] = (byte)h;
-            }
-            File.WriteAllBytes(Path.Combine(dir, name + ".hgt"), bytes);
-        }
+        private static void Tile(TestForm form, string name, Func<int, short> heightOfRow) =>
+            TestForm.WriteTile(form.Get<string>("userFilePath"), name, (row, column) => heightOfRow(row));
 
         private static void Wait(TestForm form, params string[] workers) =>
             Assert.True(TestForm.Pump(() => workers.All(w => !form.Get<BackgroundWorker>(w).IsBusy)));

@@ -50,19 +50,8 @@ namespace DemoWindowsForms.Tests
         }
 
         // Terrain 100 m with a 600 m ridge along lat 0.1 west of lon 10.52 (crossed by the home profile only).
-        static void Tile(TestForm form)
-        {
-            string dir = Path.Combine(form.userFilePath, "ElevationData", "SRTM3");
-            Directory.CreateDirectory(dir);
-            var b = new byte[2 * 1201 * 1201];
-            for (int i = 0; i < 1201 * 1201; i++)
-            {
-                int h = i / 1201 == 1080 && i % 1201 < 624 ? 600 : 100; // rows north to south, big-endian
-                b[2 * i] = (byte)(h >> 8);
-                b[2 * i + 1] = (byte)h;
-            }
-            File.WriteAllBytes(Path.Combine(dir, "N00E010.hgt"), b);
-        }
+        static void Tile(TestForm form) =>
+            TestForm.WriteTile(form.userFilePath, "N00E010", (row, column) => (short)(row == 1080 && column < 624 ? 600 : 100));
 
         // An aircraft arriving from the live download, as flightWorker reports it.
         static GMapMarkerImage2 Plane(TestForm form)
