@@ -323,34 +323,12 @@ namespace Demo.WindowsForms
         {
             try
             {
-                if (radioButton5.Checked)
-                {
-                    homelat = double.Parse(Text12.Text);
-                    homelong = double.Parse(Text11.Text);
-                    Text10.Text = LatLong2Maidenhead(homelat, homelong);
-                }
-                else
-                {
-                    double[] h = Maidenhead2LatLong(Text10.Text);
-                    homelat = h[0];
-                    homelong = h[1];
-                    Text12.Text = homelat.ToString("G12");
-                    Text11.Text = homelong.ToString("G12");
-                }
-                if (radioButton6.Checked)
-                {
-                    dxlat = double.Parse(Text6.Text);
-                    dxlong = double.Parse(Text5.Text);
-                    Text4.Text = LatLong2Maidenhead(dxlat, dxlong);
-                }
-                else
-                {
-                    double[] d = Maidenhead2LatLong(Text4.Text);
-                    dxlat = d[0];
-                    dxlong = d[1];
-                    Text6.Text = dxlat.ToString("G12");
-                    Text5.Text = dxlong.ToString("G12");
-                }
+                double[] home = stationPosition(radioButton5.Checked, Text12, Text11, Text10);
+                homelat = home[0];
+                homelong = home[1];
+                double[] dx = stationPosition(radioButton6.Checked, Text6, Text5, Text4);
+                dxlat = dx[0];
+                dxlong = dx[1];
             }
             catch (Exception ex)
             {
@@ -411,6 +389,24 @@ namespace Demo.WindowsForms
                 backgroundWorker6.RunWorkerAsync(new List<AltitudeProfile> { new AltitudeProfile(midposit, 0, 0) });
                 mCompleted6 = false;
             }
+        }
+
+        /// <summary>
+        /// A station's [lat, lon] from its lat/long boxes or from its grid, the other
+        /// representation written back.
+        /// </summary>
+        private double[] stationPosition(bool latLong, TextBox lat, TextBox lon, TextBox grid)
+        {
+            if (latLong)
+            {
+                double[] position = { double.Parse(lat.Text), double.Parse(lon.Text) };
+                grid.Text = LatLong2Maidenhead(position[0], position[1]);
+                return position;
+            }
+            double[] centre = Maidenhead2LatLong(grid.Text);
+            lat.Text = centre[0].ToString("G12");
+            lon.Text = centre[1].ToString("G12");
+            return centre;
         }
 
         /// <summary>
