@@ -517,7 +517,7 @@ namespace Demo.WindowsForms
                 return;
             }
             if (autoRCS.Checked) RadarCS = autoRCSvalue;
-            else double.TryParse(rcsBox.Text, out RadarCS);
+            else if (double.TryParse(rcsBox.Text, out double rcs)) RadarCS = rcs;
             double.TryParse(homeRcvBWBox.Text, out double homeBW);
             double.TryParse(dxRcvBWBox.Text, out double dxBW);
             double pathloss = 10 * Math.Log10(Math.Pow(4 * Math.PI, 3) * Math.Pow(homeDist * 1000, 2) * Math.Pow(dxDist * 1000, 2) / (lambda5 * lambda5 * RadarCS));

@@ -109,9 +109,13 @@ namespace DemoWindowsForms.Tests
                 form.Set("lambda5", 2.0);
                 form.Set("HomeTxPower", 20000.0);
                 form.Set("DxTxPower", 1000.0);
-                form.Box("rcsBox").Text = "100";
                 form.Box("homeRcvBWBox").Text = "2500";
                 form.Box("dxRcvBWBox").Text = "100";
+                // An empty RCS box keeps the RCS it had (1000 m2 at start: 10 dB less loss)
+                form.Box("rcsBox").Text = "";
+                calc(2);
+                Assert.Equal(new[] { "203.0", "-98.7", "-85.7", "36.4", "63.4" }, boxes.Select(b => form.Box(b).Text));
+                form.Box("rcsBox").Text = "100";
                 calc(2);
                 Assert.Equal(new[] { "213.0", "-108.7", "-95.7", "26.4", "53.4" }, boxes.Select(b => form.Box(b).Text));
                 // Auto RCS takes the selected plane's (1000 m2: 10 dB less loss)
