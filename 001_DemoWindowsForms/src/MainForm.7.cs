@@ -83,6 +83,7 @@ namespace Demo.WindowsForms
             dopGraph.Series = dopplerPlots;
 
             checkForUpdate = new CheckForUpdate(this);
+            Shown += (sender, e) => secondForm.Show(this);
 
             // the inverse of savetodisk
             userFilePath = Settings.Default.userFilePath;

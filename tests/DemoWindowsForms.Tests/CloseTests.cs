@@ -29,7 +29,7 @@ namespace DemoWindowsForms.Tests
                 TestForm.Pump(() => !form.Get<BackgroundWorker>("backgroundWorker2").IsBusy && !form.Get<BackgroundWorker>("backgroundWorker6").IsBusy);
                 form.Close();
                 Assert.Null(error);
-                Assert.True(form.IsDisposed);
+                Assert.True(form.IsDisposed && form.secondForm.IsDisposed);
                 Settings.Default.Reload();
                 Assert.Equal(50.25, Settings.Default.homelatman);
                 Assert.Equal("JO02ma", Settings.Default.dxgridman);

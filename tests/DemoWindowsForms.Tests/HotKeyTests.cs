@@ -158,6 +158,9 @@ namespace DemoWindowsForms.Tests
                 Form2 f = form.secondForm;
                 Assert.Equal(new[] { "40", "0", "41", "42", "3", "4", "45", "5", "46", "6" },
                     new[] { f.textBox5, f.textBox6, f.textBox7, f.textBox9, f.textBox8, f.textBox10, f.textBox15, f.textBox17, f.textBox16, f.textBox18 }.Select(b => b.Text));
+                // the map-positions window is open from the start, owned by the main window
+                Assert.True(f.Visible && Application.OpenForms.Cast<Form>().Contains(f));
+                Assert.Same(form, f.Owner);
             }
             finally { Close(form); }
         }
