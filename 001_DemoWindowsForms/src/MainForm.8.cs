@@ -108,6 +108,12 @@ namespace Demo.WindowsForms
 
         private void flightWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // Live mode turned off and on again while this run was still busy: go on fetching.
+            if (DownloadOn && !mClosePending)
+            {
+                flightWorker.RunWorkerAsync();
+                return;
+            }
             mCompleted8 = true;
             if (mClosePending)
             {

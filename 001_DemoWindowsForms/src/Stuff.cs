@@ -912,17 +912,22 @@ namespace Demo.WindowsForms
                 requestObj.Credentials = wrCache;
                 requestObj.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(new ASCIIEncoding().GetBytes(authorizationString)));
 
-                // The response stream and reader are not disposed here.
-                StreamReader readerObj = new StreamReader(requestObj.GetResponse().GetResponseStream(), Encoding.UTF8);
-                urlContents = readerObj.ReadToEnd();
+                using (WebResponse responseObj = requestObj.GetResponse())
+                using (StreamReader readerObj = new StreamReader(responseObj.GetResponseStream(), Encoding.UTF8))
+                {
+                    urlContents = readerObj.ReadToEnd();
+                }
             }
             else
             {
                 // Construct WebRequest without use of Authorization
                 WebRequest requestObj = WebRequest.Create(clientString);
 
-                StreamReader readerObj = new StreamReader(requestObj.GetResponse().GetResponseStream(), Encoding.UTF8);
-                urlContents = readerObj.ReadToEnd();
+                using (WebResponse responseObj = requestObj.GetResponse())
+                using (StreamReader readerObj = new StreamReader(responseObj.GetResponseStream(), Encoding.UTF8))
+                {
+                    urlContents = readerObj.ReadToEnd();
+                }
             }
             return urlContents;
         }

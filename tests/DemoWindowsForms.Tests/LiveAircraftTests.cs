@@ -66,6 +66,15 @@ namespace DemoWindowsForms.Tests
                 double lng = m.Position.Lng;
                 Assert.True(TestForm.Pump(() => m.Position.Lng > lng + 0.002, 5000), "the marker moves east");
                 Assert.True(TestForm.Pump(() => form.Get<bool[]>("alarmbool")[0], 5000), "the midpoint alarm");
+                // The fetches go on past the second: each reply's time is a second or more after the one before.
+                Func<DateTime, bool> twoRepliesAfter = t => TestForm.Pump(() => markers.Count > 0 && markers.Values.Single().Markertime >= t.AddSeconds(2), 10000);
+                Assert.True(twoRepliesAfter(m.Markertime), "a third reply");
+                // Off and on again while the worker is still busy: it goes on fetching.
+                Assert.True(worker.IsBusy);
+                form.Get<RadioButton>("radioButton50").Checked = true;
+                form.Get<RadioButton>("radioButtonFlight").Checked = true;
+                Assert.True(TestForm.Pump(() => markers.Count > 0));
+                Assert.True(twoRepliesAfter(markers.Values.Single().Markertime), "fetches after off and on");
 
                 form.Get<RadioButton>("radioButton50").Checked = true;
                 Assert.Empty(markers);
