@@ -273,7 +273,7 @@ namespace Demo.WindowsForms
 						pathCalcPoint = simpleintersection(m.Position, m.Bearing).Item1;
 						double[] distResultPath = GreatCircleDistVincenty(m.Position.Lat, m.Position.Lng, pathCalcPoint.Lat, pathCalcPoint.Lng, m.Altitude, m.Altitude);
 						seldist2path = distResultPath[0];
-						double timeToPath = seldist2path / ((m.Speed) / 1000);
+						double timeToPath = seldist2path / ((m.Speed == 0 ? 1 : m.Speed) / 1000); // a zero speed counts as 1 m/s, as for a Ctrl+click
 						planeTimeSpan = TimeSpan.FromSeconds(timeToPath);
 						// If the bearing to the path intersection is within 50° of the heading,
 						// the aircraft is still flying toward the path. Otherwise it is treated as
@@ -675,7 +675,7 @@ namespace Demo.WindowsForms
 					pathCalcPoint = simpleintersection(ThisPoint, m.Bearing).Item1;
 					double[] distResultPath = GreatCircleDistVincenty(m.Position.Lat, m.Position.Lng, pathCalcPoint.Lat, pathCalcPoint.Lng, m.Altitude, m.Altitude);
 					seldist2path = distResultPath[0];
-					double timeToPath = seldist2path / ((m.Speed) / 1000);
+					double timeToPath = seldist2path / ((m.Speed == 0 ? 1 : m.Speed) / 1000); // a zero speed counts as 1 m/s, as for a Ctrl+click
 					seldist2pathStr = seldist2path.ToString("F2", CultureInfo.InvariantCulture) + " km";
 					TimeSpan dataPlaneTimeSpan = TimeSpan.FromSeconds(timeToPath);
 					seltimeToPath = string.Format("{0:D2}:{1:D2}", (int)dataPlaneTimeSpan.TotalMinutes, dataPlaneTimeSpan.Seconds);
