@@ -175,7 +175,7 @@ namespace Demo.WindowsForms
             ila1 = Math.Asin(p[1]);
             if (ila1 > EPS || -ila1 > EPS)
             {
-                iln1 = Math.Asin(p[2] / Math.Cos(ila1));
+                iln1 = Math.Atan2(p[2], p[0]);
             }
             else
             {
@@ -192,12 +192,17 @@ namespace Demo.WindowsForms
             ila2 = Math.Asin(d[1]);
             if (ila2 > EPS || -ila2 > EPS)
             {
-                iln2 = Math.Asin(d[2] / Math.Cos(ila2));
+                iln2 = Math.Atan2(d[2], d[0]);
             }
             else
             {
                 iln2 = 0;
             }
+            // The candidates are compared in degrees, as ApproxDistance takes them.
+            ila1 = ila1 * RA2DE;
+            iln1 = iln1 * RA2DE;
+            ila2 = ila2 * RA2DE;
+            iln2 = iln2 * RA2DE;
             trueguess = ApproxDistance(homeposit.Lat, homeposit.Lng, ila1, iln1) +
                 ApproxDistance(dxposit.Lat, dxposit.Lng, ila1, iln1) +
                 ApproxDistance(plane.Lat, plane.Lng, ila1, iln1) +
@@ -242,12 +247,6 @@ namespace Demo.WindowsForms
                 iln1 = iln2;
                 iln2 = a;
             }
-            // Conversion to degrees happens only after selection; the candidates are compared
-            // before this point.
-            ila1 = ila1 * RA2DE;
-            iln1 = iln1 * RA2DE;
-            ila2 = ila2 * RA2DE;
-            iln2 = iln2 * RA2DE;
             PointLatLng mid = new PointLatLng();
             mid.Lat = ila1;
             mid.Lng = iln1;

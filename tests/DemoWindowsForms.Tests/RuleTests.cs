@@ -73,6 +73,21 @@ namespace DemoWindowsForms.Tests
         }
 
         [Fact]
+        public void ATrackCrossesThePathAtItsGreatCircleIntersection()
+        {
+            With(form =>
+            {
+                // Home (10, 100) to DX (20, 110); a plane at (16, 105) flying south crosses the path on the 105° meridian.
+                form.Set("homeposit", new GMap.NET.PointLatLng(10, 100));
+                form.Set("dxposit", new GMap.NET.PointLatLng(20, 110));
+                var crossing = (Tuple<GMap.NET.PointLatLng, bool>)form.Call("GCIntersectSegment", new GMap.NET.PointLatLng(16, 105), 180.0);
+                Assert.True(crossing.Item2);
+                Near(105, crossing.Item1.Lng, 1e-6);
+                Near(15.1726, crossing.Item1.Lat, 1e-3); // on the sphere
+            });
+        }
+
+        [Fact]
         public void MarkerImagesFollowTheRcsBands()
         {
             With(form =>
