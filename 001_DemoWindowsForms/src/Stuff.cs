@@ -243,8 +243,8 @@ namespace Demo.WindowsForms
                     if (Properties.Settings.Default.rawPlanes)
                         writeURLData(urlContents);
 
-                    // This throws if the reply has no "ac" array, for example when the request
-                    // failed and the content is an error message.
+                    // A reply without an "ac" array, for example an error message, has no aircraft.
+                    jsonADSBExchData.ac = jsonADSBExchData.ac ?? new object[0];
                     Console.WriteLine("DemoStuff Length of states is {0}", jsonADSBExchData.ac.Length);
 
                     if (jsonADSBExchData.ac.Length != 0)
@@ -476,6 +476,8 @@ namespace Demo.WindowsForms
                     if (Properties.Settings.Default.rawPlanes)
                         writeURLData(urlContents);
 
+                    // A reply without a "states" array (null when no aircraft are in the box) has none.
+                    jsonTestObject.states = jsonTestObject.states ?? new object[0];
                     Console.WriteLine("DemoStuff Length of states is {0}", jsonTestObject.states.Length);
 
                     if (jsonTestObject.states.Length != 0)
@@ -506,7 +508,7 @@ namespace Demo.WindowsForms
                         // (string)states[1] is the callsign value
                         try
                         {
-                            states.callsign = ((string)(stateData[1]));
+                            states.callsign = ((string)(stateData[1])) ?? "";
                         }
                         catch
                         {
@@ -642,8 +644,7 @@ namespace Demo.WindowsForms
                         flight.Id = Convert.ToInt32(states.icao24, 16);
                         flight.hex = states.icao24.ToUpper();
 
-                        // A null callsign, which the catch does not replace, throws here; a
-                        // missing one becomes "".
+                        // A null or missing callsign is "" here.
                         string callsign = states.callsign.ToUpper();
                         flight.registr = callsign;
                         flight.fltno = callsign;
@@ -858,12 +859,11 @@ namespace Demo.WindowsForms
             using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
             {
                 // Without a session id, the method returns the PHPSESSID value taken from
-                // Set-Cookie, or empty. With one, it returns the response body. A response without
-                // Set-Cookie makes Contains throw.
+                // Set-Cookie, or empty. With one, it returns the response body.
                 if (string.IsNullOrEmpty(sid))
                 {
                     string cookies = response.Headers["Set-Cookie"];
-                    if (cookies.Contains("PHPSESSID"))
+                    if (cookies != null && cookies.Contains("PHPSESSID"))
                     {
                         // This takes the text after the first "=" up to ";", which is the session
                         // id only when PHPSESSID is the first cookie in the header.
@@ -939,9 +939,9 @@ namespace Demo.WindowsForms
             // decimals.
             string clientString = 
                 Properties.Settings.Default.adsbExchUrl + "/lat/" + 
-                Properties.Settings.Default.mapcenterLat.ToString("0.#####") + 
+                Properties.Settings.Default.mapcenterLat.ToString("0.#####", CultureInfo.InvariantCulture) + 
                 "/lon/" + 
-                Properties.Settings.Default.mapcenterLng.ToString("0.#####") + "/";
+                Properties.Settings.Default.mapcenterLng.ToString("0.#####", CultureInfo.InvariantCulture) + "/";
 
             var client = new RestClient(clientString);
 

@@ -108,7 +108,9 @@ namespace DemoWindowsForms.Tests
                 + "{\"hex\":\"abc127\",\"lat\":51.1,\"lon\":1.0,\"gs\":200,\"alt_geom\":30000}]}";
             string opensky = "{\"time\":1700000000,\"states\":["
                 + "[\"abc128\",\"\",\"France\",null,1700000000,1.1,50.2,9000.0,false,200.0,45.0,-2.5,null,null,\"1234\",false,0],"
-                + "[\"abc129\",\"AFR1\",\"France\",1699999990,1700000000,1.1,50.2,9000.0,false,null,45.0,0,null,9100.0,\"1234\",false,0]]}";
+                + "[\"abc129\",\"AFR1\",\"France\",1699999990,1700000000,1.1,50.2,9000.0,false,null,45.0,0,null,9100.0,\"1234\",false,0],"
+                + "[\"abc12a\",null,\"France\",1700000000,1700000000,1.1,50.2,9000.0,false,200.0,45.0,0,null,9000.0,\"1234\",false,0]]}";
+            string path = null;
             int port = FreePort();
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -120,6 +122,7 @@ namespace DemoWindowsForms.Tests
                     while (true)
                     {
                         HttpListenerContext context = listener.GetContext();
+                        path = context.Request.Url.AbsolutePath;
                         byte[] body = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath.StartsWith("/lat/") ? adsb : opensky);
                         context.Response.OutputStream.Write(body, 0, body.Length);
                         context.Response.Close();
@@ -127,13 +130,19 @@ namespace DemoWindowsForms.Tests
                 }
                 catch (Exception) { }
             }) { IsBackground = true }.Start();
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             try
             {
                 Settings.Default.adsbExchUrl = "http://127.0.0.1:" + port;
                 Settings.Default.openSkyUrl = "http://127.0.0.1:" + port + "/api/states/all";
                 Settings.Default.server = "ADSBExchange";
+                Settings.Default.mapcenterLat = 50.25;
+                Settings.Default.mapcenterLng = 1.5;
                 var list = new List<FlightRadarData>();
+                // The proxy is asked for the map centre with a decimal point in any locale.
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
                 Stuff.GetFlightRadarData(list, true);
+                Assert.Equal("/lat/50.25/lon/1.5/", path);
                 // Without speed, too low (914 m) or outside the bounds: left out.
                 Assert.Equal(new[] { 0xabc123, 0xabc124 }, list.Select(f => f.Id));
                 FlightRadarData a = list[0], b = list[1];
@@ -154,18 +163,31 @@ namespace DemoWindowsForms.Tests
                 // OpenSky is in metres and m/s; a missing geo altitude or position time falls back.
                 Settings.Default.server = "OpenSky";
                 Stuff.GetFlightRadarData(list, true);
-                FlightRadarData o = list.Single();
+                Assert.Equal(new[] { 0xabc128, 0xabc12a }, list.Select(f => f.Id)); // a null callsign is no callsign
+                FlightRadarData o = list[0];
                 Assert.Equal(0xabc128, o.Id);
                 Assert.Equal(9000.0, o.altitude);
                 Assert.Equal(200.0, o.speed);
                 Assert.Equal(-2.5, o.vertsp);
                 Assert.Equal("1700000000", o.fltime);
                 Assert.Equal(0xabc128.ToString(CultureInfo.InvariantCulture), o.fltno);
+                Assert.Equal(0xabc12a.ToString(CultureInfo.InvariantCulture), list[1].fltno);
                 Stuff.GetFlightRadarData(list, true);
                 Assert.Empty(list);
+
+                // An error reply without the aircraft array, and OpenSky's reply for an empty box: no aircraft.
+                adsb = "{\"now\":1700000001000,\"msg\":\"Too many requests\"}";
+                opensky = "{\"time\":1700000001,\"states\":null}";
+                foreach (string server in new[] { "ADSBExchange", "OpenSky" })
+                {
+                    Settings.Default.server = server;
+                    Stuff.GetFlightRadarData(list, true);
+                    Assert.Empty(list);
+                }
             }
             finally
             {
+                Thread.CurrentThread.CurrentCulture = culture;
                 listener.Stop();
                 Settings.Default.Reset();
             }
