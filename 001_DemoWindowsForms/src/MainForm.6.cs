@@ -84,13 +84,13 @@ namespace Demo.WindowsForms
                {
                   try
                   {
-                     // If the read fails, hgtdata keeps the previous tile or the zero-filled
-                     // initial buffer. The lookup below then reads from that data rather than
-                     // failing.
+                     // If the read fails, hgtdata is zero-filled, so the missing tile reads as sea
+                     // level and not as the previous tile.
                      hgtdata = System.IO.File.ReadAllBytes(leafoutputdir + currentfilename + ".hgt");
                   }
                   catch
                   {
+                     hgtdata = new byte[2 * 1201 * 1201];
                   }
                   //read next chunk of data
                   previousfilename = currentfilename;
@@ -103,6 +103,7 @@ namespace Demo.WindowsForms
                   // of 0.25 gives (int)(1201 * 0.75) = 900, so the row starts at cell 1080900.
                   int celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   // Each sample is two bytes, so the cell index is doubled to get a byte offset.
                   int cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
@@ -120,6 +121,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   int celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   int cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -252,6 +254,7 @@ namespace Demo.WindowsForms
                   }
                   catch
                   {
+                     hgtdata = new byte[2 * 1201 * 1201];
                      // MessageBox is called from inside DoWork, which runs off the UI thread.
                      if (Demo.WindowsForms.Properties.Settings.Default.SRTMWarning)
                      {
@@ -265,6 +268,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -278,6 +282,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -403,6 +408,7 @@ namespace Demo.WindowsForms
                   }
                   catch
                   {
+                     hgtdata = new byte[2 * 1201 * 1201];
                      if (Demo.WindowsForms.Properties.Settings.Default.SRTMWarning)
                      {
                         string warning = "SRTM3 File " + currentfilename + " required for this path is missing for BW3";
@@ -415,6 +421,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -428,6 +435,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -564,6 +572,7 @@ namespace Demo.WindowsForms
                   }
                   catch (Exception d)
                   {
+                     hgtdata = new byte[2 * 1201 * 1201];
                      Console.WriteLine(d.ToString());
                   }
                   //read next chunk of data
@@ -572,6 +581,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -585,6 +595,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -850,6 +861,7 @@ namespace Demo.WindowsForms
                   }
                   catch (Exception d)
                   {
+                     hgtdata = new byte[2 * 1201 * 1201];
                      Console.WriteLine(d.ToString());
                   }
                   //read next chunk of data
@@ -858,6 +870,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -871,6 +884,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -982,6 +996,7 @@ namespace Demo.WindowsForms
                   }
                   catch
                   {
+                     hgtdata = new byte[2 * 1201 * 1201];
                      if (Demo.WindowsForms.Properties.Settings.Default.SRTMWarning)
                      {
                         string warning = "SRTM3 File " + currentfilename + " required for this path is missing for BW3";
@@ -994,6 +1009,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
@@ -1007,6 +1023,7 @@ namespace Demo.WindowsForms
                   if (cellx < 0) { cellx = 0; }
                   celly = (int)(1201 * (1 - (inlat - Math.Floor(inlat)))) * 1201;
                   if (celly < 0) { celly = 0; }
+                  if (celly > 1200 * 1201) { celly = 1200 * 1201; }
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];

@@ -48,6 +48,14 @@ namespace DemoWindowsForms.Tests
                 // take-off angles over the ridge's near edge (38.2 km from home, 38.3 km from DX) and the TSA
                 Assert.Equal(new[] { "1.4", "1.37", "38.2", "38.3", "3.3", "1000" },
                     new[] { "textBox14", "textBox15", "textBox16", "textBox17", "textBox18", "MidAltBox" }.Select(b => form.Box(b).Text));
+
+                // Along the ridge into the missing N50E002: that half is sea level, not the ridge of the tile before.
+                foreach (var b in new[] { ("Text12", "50.5"), ("Text11", "1.5"), ("Text6", "50.5"), ("Text5", "2.5") })
+                    form.Box(b.Item1).Text = b.Item2;
+                form.Get<Button>("button2").PerformClick();
+                Wait(form, "backgroundWorker2", "backgroundWorker6");
+                terrain = form.Get<Chart>("chart1").Series[0];
+                Assert.Equal(new double[] { 1000, 0 }, new[] { terrain.Points.First().YValues[0], terrain.Points.Last().YValues[0] });
             }
             finally
             {
