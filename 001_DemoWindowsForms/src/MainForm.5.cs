@@ -591,6 +591,7 @@ namespace Demo.WindowsForms
                         }
                         else
                         {
+                            form.Dispose();
                             return;
                         }
                         form.Dispose();
@@ -614,6 +615,7 @@ namespace Demo.WindowsForms
                         }
                         else
                         {
+                            form.Dispose();
                             return;
                         }
                         form.Dispose();
@@ -638,6 +640,7 @@ namespace Demo.WindowsForms
                         }
                         else
                         {
+                            form.Dispose();
                             return;
                         }
                         form.Dispose();

@@ -72,13 +72,13 @@ namespace DemoWindowsForms.Tests
                 .Invoke(map, new object[] { new MouseEventArgs(MouseButtons.Left, 1, map.Width / 2, map.Height / 2, 0) });
         }
 
-        static void CtrlClick(TestForm form, string altitude)
+        static void CtrlClick(TestForm form, string altitude, double lng = 10.52)
         {
             form.Box("Text19").Text = altitude;
             form.Box("Text23").Text = "180";
             form.Box("Text24").Text = "250";
             form.Box("rcsBox").Text = "100";
-            form.Call("staticMouseClick", P);
+            form.Call("staticMouseClick", new PointLatLng(P.Lat, lng));
         }
 
         static void WaitProfiles(TestForm form) => Assert.True(TestForm.Pump(() =>
@@ -126,7 +126,8 @@ namespace DemoWindowsForms.Tests
             try
             {
                 Tile(form);
-                Click(form, Plane(form));
+                GMapMarkerImage2 m = Plane(form);
+                Click(form, m);
                 WaitProfiles(form);
                 Assert.Equal("4CA123", form.Box("Text3").Text);
                 Assert.Equal("EI-ABC", form.Box("Text17").Text);
@@ -143,6 +144,12 @@ namespace DemoWindowsForms.Tests
                 form.Get<Button>("button2").PerformClick();
                 Assert.True(TestForm.Pump(() => !form.Get<BackgroundWorker>("backgroundWorker2").IsBusy));
                 Near(form, "Text15a", Levels()[1], 0.06);
+                // An aircraft reporting no speed (on the ground): the time to the path as at 1 m/s.
+                m.Speed = 0;
+                Click(form, m);
+                WaitProfiles(form);
+                string[] mmss = form.Box("textBox29").Text.Split(':');
+                Assert.InRange(int.Parse(mmss[0]) * 60 + int.Parse(mmss[1]), View(0.2, 10.12, 0)[4] * 1000 - 60, View(0.2, 10.12, 0)[4] * 1000 + 60);
             }
             finally { MainForm.DownloadOn = false; form.Dispose(); }
         }
@@ -239,6 +246,14 @@ namespace DemoWindowsForms.Tests
                 double dx = View(0.2, 10.92, 0)[0];
                 Near(form, "textBox25", -2 * Sqrt(0.1 / KR2) * Deg, 0.01);
                 Near(form, "textBox26", (-0.3 / dx - dx / KR2) * Deg, 0.01);
+
+                // West across lon 10: the missing N00E009 is sea level too, not the 1000 m north-east corner of N00E010.
+                TestForm.WriteTile(form.userFilePath, "N00E010", (row, column) => (short)(row < 1000 && column > 1000 ? 1000 : 0));
+                CtrlClick(form, "10000", 9.9);
+                WaitProfiles(form);
+                double h = form.GreatCircleDistVincenty(0, 10.12, 0.2, 9.9, 0, 0)[0];
+                Near(form, "textBox25", (-0.1 / h - h / KR2) * Deg, 0.01);
+                Near(form, "textBox26", -2 * Sqrt(0.3 / KR2) * Deg, 0.01);
 
                 Tile(form);
                 // A slow home profile (DX one done first) must still be the one the check uses.
