@@ -536,9 +536,11 @@ namespace Demo.WindowsForms
             button3.BackColor = Control.DefaultBackColor;
 
 
-            // Any worker still running is asked to cancel, and mClosePending is set so that
-            // completion handlers can see the form is closing. The one-second sleep plus DoEvents
-            // gives those cancellations time to run before the data is saved.
+            // Any worker still running is asked to cancel. The one-second sleep plus DoEvents
+            // gives those cancellations time to run before the data is saved. mClosePending is set
+            // only after that, so completion handlers run by DoEvents do not close the form again
+            // from inside this close (on Mono that disposes it, and Application.Exit then never
+            // ends the message loop).
             if (!mCompleted1 || !mCompleted2 || !mCompleted3 || !mCompleted4 || !mCompleted5 || !mCompleted6 ||
                 !mCompleted7 || !mCompleted8)
             {
@@ -549,10 +551,10 @@ namespace Demo.WindowsForms
                 if (!mCompleted5) backgroundWorker5.CancelAsync();
                 if (!mCompleted6) backgroundWorker6.CancelAsync();
                 if (!mCompleted7) backgroundWorker7.CancelAsync();
-                mClosePending = true;
             }
             Thread.Sleep(1000);
             Application.DoEvents();
+            mClosePending = true;
 
             savetodisk();
 

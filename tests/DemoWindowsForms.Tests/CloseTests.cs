@@ -27,7 +27,11 @@ namespace DemoWindowsForms.Tests
                 form.Get<Button>("button2").PerformClick();
                 form.Box("dopFreqBox").Text = "432.1";
                 TestForm.Pump(() => !form.Get<BackgroundWorker>("backgroundWorker2").IsBusy && !form.Get<BackgroundWorker>("backgroundWorker6").IsBusy);
+                // With live aircraft on, the flight worker ends while closing; the window must still be there for Application.Exit.
+                form.Get<RadioButton>("radioButtonPlanePlotter").Checked = true;
+                form.Get<RadioButton>("radioButtonFlight").Checked = true;
                 form.Close();
+                Assert.Equal(2, closings);
                 Assert.Null(error);
                 Assert.True(form.IsDisposed && form.secondForm.IsDisposed);
                 Settings.Default.Reload();
