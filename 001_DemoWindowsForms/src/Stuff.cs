@@ -751,9 +751,8 @@ namespace Demo.WindowsForms
                         flight.registr = pieces[1].ToUpper().Trim();
                         flight.fltno = pieces[2].ToUpper().Trim();
 
-                        // float.Parse uses the current culture, so a comma-decimal locale misreads
-                        // or rejects values written with a point.
-                        lat = float.Parse(pieces[3]);
+                        // The record's numbers are written with a decimal point, read so in any locale.
+                        lat = float.Parse(pieces[3], CultureInfo.InvariantCulture);
 
                         if (lat >= minlat & lat <= maxlat)
                         {
@@ -761,7 +760,7 @@ namespace Demo.WindowsForms
                             getIt = true;
                         }
 
-                        longit = float.Parse(pieces[4]);
+                        longit = float.Parse(pieces[4], CultureInfo.InvariantCulture);
 
                         if (longit >= minlon & longit <= maxlon)
                         {
@@ -776,11 +775,11 @@ namespace Demo.WindowsForms
 
                         // Altitude in feet becomes metres, and speed in knots becomes m/s with the
                         // 0.51444 factor.
-                        double f = float.Parse(pieces[5]) * (0.3048);
+                        double f = float.Parse(pieces[5], CultureInfo.InvariantCulture) * (0.3048);
                         flight.altitude = f;
-                        double g = float.Parse(pieces[6]);
+                        double g = float.Parse(pieces[6], CultureInfo.InvariantCulture);
                         flight.bearing = (int)Math.Round(g);
-                        double h = float.Parse(pieces[7]);
+                        double h = float.Parse(pieces[7], CultureInfo.InvariantCulture);
                         flight.speed = h * (0.51444);
                         // The last-seen time must match exactly "yyyy-MM-dd HH:mm:ss"; it is
                         // turned into whole seconds since 1970 with no time zone conversion.

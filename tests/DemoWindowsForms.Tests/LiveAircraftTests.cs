@@ -184,11 +184,20 @@ namespace DemoWindowsForms.Tests
                     Stuff.GetFlightRadarData(list, true);
                     Assert.Empty(list);
                 }
+
+                // PlanePlotter's records have decimal points too.
+                string traffic = Path.Combine(TestForm.NewTempDir(), "traffic.json");
+                File.WriteAllText(traffic, "[" + Plane("abc12b", 50.25, 1.5, 30000, 400) + "]");
+                Environment.SetEnvironmentVariable("PLANEPLOTTER_TRAFFIC", traffic);
+                Settings.Default.UsePlanePlotter = true;
+                Stuff.GetFlightRadarData(list, false);
+                Assert.Equal(50.25, list.Single().point.Lat, 2);
             }
             finally
             {
                 Thread.CurrentThread.CurrentCulture = culture;
                 listener.Stop();
+                Environment.SetEnvironmentVariable("PLANEPLOTTER_TRAFFIC", null);
                 Settings.Default.Reset();
             }
         }
