@@ -28,6 +28,13 @@ namespace DemoWindowsForms.Tests
         public void Set(string name, object value) => Member(name, value, true);
         public TextBox Box(string name) => Get<TextBox>(name);
 
+        /// <summary>The time to the path box (total minutes:seconds) in seconds.</summary>
+        public int SecondsToPath()
+        {
+            string[] mmss = Box("textBox29").Text.Split(':');
+            return int.Parse(mmss[0]) * 60 + int.Parse(mmss[1]);
+        }
+
         public object Call(string name, params object[] args)
         {
             MethodInfo method = typeof(MainForm).GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);

@@ -72,8 +72,7 @@ namespace DemoWindowsForms.Tests
                 Assert.Equal(new[] { "H2", "O'K2", "G-2", "A320", "9002.00", "01/01/2026 12:00:00 UTC", "22" },
                     new[] { "Text3", "Text17", "textBox9", "textBox12", "Text19", "Text25", "rcsBox" }.Select(b => form.Box(b).Text));
                 // The time to the path is its distance at the recorded 220 m/s, in minutes and seconds.
-                string[] mmss = form.Box("textBox29").Text.Split(':');
-                Assert.InRange(int.Parse(mmss[0]) * 60 + int.Parse(mmss[1]), double.Parse(form.Box("textBox3").Text) / 0.22 - 1.5, double.Parse(form.Box("textBox3").Text) / 0.22 + 1.5);
+                Assert.InRange(form.SecondsToPath(), double.Parse(form.Box("textBox3").Text) / 0.22 - 1.5, double.Parse(form.Box("textBox3").Text) / 0.22 + 1.5);
                 Assert.True(TestForm.Pump(() => !form.Get<BackgroundWorker>("backgroundWorker4").IsBusy && !form.Get<BackgroundWorker>("backgroundWorker5").IsBusy));
             }
             finally

@@ -148,8 +148,7 @@ namespace DemoWindowsForms.Tests
                 m.Speed = 0;
                 Click(form, m);
                 WaitProfiles(form);
-                string[] mmss = form.Box("textBox29").Text.Split(':');
-                Assert.InRange(int.Parse(mmss[0]) * 60 + int.Parse(mmss[1]), View(0.2, 10.12, 0)[4] * 1000 - 60, View(0.2, 10.12, 0)[4] * 1000 + 60);
+                Assert.InRange(form.SecondsToPath(), View(0.2, 10.12, 0)[4] * 1000 - 60, View(0.2, 10.12, 0)[4] * 1000 + 60);
             }
             finally { MainForm.DownloadOn = false; form.Dispose(); }
         }
