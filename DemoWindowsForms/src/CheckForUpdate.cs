@@ -11,7 +11,7 @@ namespace Demo.WindowsForms
     public interface CheckForUpdateInterface
     {
         bool OnCheckForUpdateFinished(DownloadedVersionInfo versionInfo);
-        void OnDownloadInstallerinished(DownloadInstallerInfo info);
+        void OnDownloadInstallerFinished(DownloadInstallerInfo info);
     }
 
     public class DownloadedVersionInfo
@@ -97,7 +97,7 @@ namespace Demo.WindowsForms
                 Console.WriteLine(ex.ToString());
                 info.error = true;
             }
-            OnUiThread(() => owner.OnDownloadInstallerinished(info));
+            OnUiThread(() => owner.OnDownloadInstallerFinished(info));
         }
 
         // Runs the call on the owner's UI thread once it has a handle; false if stopped or gone.

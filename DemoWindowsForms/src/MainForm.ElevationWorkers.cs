@@ -131,9 +131,9 @@ namespace Demo.WindowsForms
                }
                incrementcount++;
             }
-            catch (Exception d)
+            catch (Exception ex)
             {
-               Console.WriteLine(d.ToString());
+               Console.WriteLine(ex.ToString());
             }
          }
          e.Result = point_data;
@@ -292,9 +292,9 @@ namespace Demo.WindowsForms
                }
                incrementcount++;
             }
-            catch (Exception d)
+            catch (Exception ex)
             {
-               Console.WriteLine(d.ToString());
+               Console.WriteLine(ex.ToString());
             }
          }
          e.Result = point_data;
@@ -445,9 +445,9 @@ namespace Demo.WindowsForms
                }
                incrementcount++;
             }
-            catch (Exception d)
+            catch (Exception ex)
             {
-               Console.WriteLine(d.ToString());
+               Console.WriteLine(ex.ToString());
             }
          }
          e.Result = point_data;
@@ -468,7 +468,7 @@ namespace Demo.WindowsForms
          // -20 degrees is the starting floor for the search; any profile point giving a higher
          // angle replaces it.
          double theta = -20;
-         double hlfbw = 0;
+         double horizonalt = 0;
          double x = 0;
          double xmax = -20;
          resultlist = (List<AltitudeProfile>)e.Result;
@@ -486,11 +486,11 @@ namespace Demo.WindowsForms
                {
                   xmax = theta;
                   x = ap.Distance;
-                  hlfbw = ap.Altitude;
+                  horizonalt = ap.Altitude;
                }
             }
             // Final solution
-            xmax = ((((hlfbw / 1000) - (homealt1 / 1000)) / x) - (x / 17008.36533333333)) * One80divPi;
+            xmax = ((((horizonalt / 1000) - (homealt1 / 1000)) / x) - (x / 17008.36533333333)) * One80divPi;
             textBox25.Text = string.Format("{0:F2}", xmax);
          }
          else
@@ -570,10 +570,10 @@ namespace Demo.WindowsForms
                   {
                      hgtdata = System.IO.File.ReadAllBytes(leafoutputdir + currentfilename + ".hgt");
                   }
-                  catch (Exception d)
+                  catch (Exception ex)
                   {
                      hgtdata = new byte[2 * 1201 * 1201];
-                     Console.WriteLine(d.ToString());
+                     Console.WriteLine(ex.ToString());
                   }
                   //read next chunk of data
                   previousfilename = currentfilename;
@@ -605,9 +605,9 @@ namespace Demo.WindowsForms
                }
                incrementcount++;
             }
-            catch (Exception d)
+            catch (Exception ex)
             {
-               Console.WriteLine(d.ToString());
+               Console.WriteLine(ex.ToString());
             }
          }
          e.Result = point_data;
@@ -626,7 +626,7 @@ namespace Demo.WindowsForms
 
          var resultlist = new List<AltitudeProfile>();
          double theta = -20;
-         double hlfbw = 0;
+         double horizonalt = 0;
          double x = 0;
          double xmax = -20;
          // Calculate takeoff angle with fixed search region tied to geodesic parameters
@@ -640,11 +640,11 @@ namespace Demo.WindowsForms
                {
                   xmax = theta;
                   x = ap.Distance;
-                  hlfbw = ap.Altitude;
+                  horizonalt = ap.Altitude;
                }
             }
             // Final solution
-            xmax = ((((hlfbw / 1000) - (dxalt1 / 1000)) / x) - (x / 17008.36533333333)) * One80divPi;
+            xmax = ((((horizonalt / 1000) - (dxalt1 / 1000)) / x) - (x / 17008.36533333333)) * One80divPi;
             textBox26.Text = string.Format("{0:F2}", xmax);
          }
          else
@@ -674,14 +674,14 @@ namespace Demo.WindowsForms
                // on the 4/3 earth radius.
                airtheta = Math.Abs(Convert.ToDouble(Text15.Text) + Convert.ToDouble(Text26.Text) + (180 * (homedxdist - 4.12 * (Math.Sqrt(homealttotal)) - 4.12 * (Math.Sqrt(dxalttotal))) / 26716.677790385653));
                totalskew = Math.Abs(Convert.ToDouble(Text17a.Text)) + Math.Abs(Convert.ToDouble(Text18a.Text));
-               double theta2 = (Math.PI / 180);
+               double deg2rad = (Math.PI / 180);
                // Aircraft
-               double xa = Convert.ToDouble(Text7.Text) * 1000 * Math.Cos(theta2 * Convert.ToDouble(Text9.Text));
-               double ya = Convert.ToDouble(Text7.Text) * 1000 * Math.Sin(theta2 * Convert.ToDouble(Text9.Text));
+               double xa = Convert.ToDouble(Text7.Text) * 1000 * Math.Cos(deg2rad * Convert.ToDouble(Text9.Text));
+               double ya = Convert.ToDouble(Text7.Text) * 1000 * Math.Sin(deg2rad * Convert.ToDouble(Text9.Text));
                double za = Convert.ToDouble(Text19.Text) - homealttotal;
                // Home Station
-               double xh = homedxdist * 1000 * Math.Cos(theta2 * homedxbearing);
-               double yh = homedxdist * 1000 * Math.Sin(theta2 * homedxbearing);
+               double xh = homedxdist * 1000 * Math.Cos(deg2rad * homedxbearing);
+               double yh = homedxdist * 1000 * Math.Sin(deg2rad * homedxbearing);
                double zh = dxalttotal - homealttotal;
                // carcular distances
                double dxdistance = Math.Sqrt(Math.Pow(xh, 2) + Math.Pow(yh, 2) + Math.Pow(zh, 2));
@@ -692,20 +692,20 @@ namespace Demo.WindowsForms
                double acos1 = (Math.Pow(dxdistance, 2) + Math.Pow(aircraftdist, 2) - Math.Pow(homeaircraftdist, 2)) / (2 * dxdistance * aircraftdist);
                double acos3 = (Math.Pow(dxdistance, 2) + Math.Pow(homeaircraftdist, 2) - Math.Pow(aircraftdist, 2)) / (2 * dxdistance * homeaircraftdist);
                // Inverse cosine, convert back to degrees
-               double acosdeg2 = (Math.PI - Math.Acos(acos2)) / theta2;
-               double acosdeg1 = Math.Acos(acos1) / theta2;
-               double acosdeg3 = Math.Acos(acos3) / theta2;
+               double acosdeg2 = (Math.PI - Math.Acos(acos2)) / deg2rad;
+               double acosdeg1 = Math.Acos(acos1) / deg2rad;
+               double acosdeg3 = Math.Acos(acos3) / deg2rad;
                // The two base angles of the triangle add up to the scattering angle used below.
                // Equivalently this is 180 degrees minus the apex angle.
                double maxangleskew = acosdeg1 + acosdeg3;
                // Planes
                // Home
-               double xhp = homeplanedist * 1000 * Math.Cos(theta2 * homePlaneRevBearing);
-               double yhp = homeplanedist * 1000 * Math.Sin(theta2 * homePlaneRevBearing);
+               double xhp = homeplanedist * 1000 * Math.Cos(deg2rad * homePlaneRevBearing);
+               double yhp = homeplanedist * 1000 * Math.Sin(deg2rad * homePlaneRevBearing);
                double zhp = (-1) * (Convert.ToDouble(Text19.Text) - homealttotal);
                // DX
-               double xdp = dxplanedist * 1000 * Math.Cos(theta2 * dxPlaneRevBearing);
-               double ydp = dxplanedist * 1000 * Math.Sin(theta2 * dxPlaneRevBearing);
+               double xdp = dxplanedist * 1000 * Math.Cos(deg2rad * dxPlaneRevBearing);
+               double ydp = dxplanedist * 1000 * Math.Sin(deg2rad * dxPlaneRevBearing);
                double zdp = (-1) * (Convert.ToDouble(Text19.Text) - dxalttotal);
                // Revised (not-used) calculations
                double dxdistancep = Math.Sqrt(Math.Pow(xdp, 2) + Math.Pow(ydp, 2) + Math.Pow(zdp, 2));
@@ -714,9 +714,9 @@ namespace Demo.WindowsForms
                double acos2p = (Math.Pow(homeaircraftdist, 2) + Math.Pow(aircraftdist, 2) - Math.Pow(dxdistance, 2)) / (2 * homeaircraftdist * aircraftdist);
                double acos1p = (Math.Pow(dxdistance, 2) + Math.Pow(aircraftdist, 2) - Math.Pow(homeaircraftdist, 2)) / (2 * dxdistance * aircraftdist);
                double acos3p = (Math.Pow(dxdistance, 2) + Math.Pow(homeaircraftdist, 2) - Math.Pow(aircraftdist, 2)) / (2 * dxdistance * homeaircraftdist);
-               double acosdeg2p = Math.Acos(acos2) / theta2;
-               double acosdeg1p = Math.Acos(acos1) / theta2;
-               double acosdeg3p = Math.Acos(acos3) / theta2;
+               double acosdeg2p = Math.Acos(acos2) / deg2rad;
+               double acosdeg1p = Math.Acos(acos1) / deg2rad;
+               double acosdeg3p = Math.Acos(acos3) / deg2rad;
                maxangle = maxangleskew;
                // Forward-scatter gain is 10*log10((90/angle)^2) - 3 dB. For example, 30 degrees
                // gives 9.5 - 3 = 6.5 dB. Negative results are clamped to 0.
@@ -789,9 +789,9 @@ namespace Demo.WindowsForms
                }
             }
          }
-         catch (Exception i)
+         catch (Exception ex)
          {
-            Console.WriteLine(i.ToString());
+            Console.WriteLine(ex.ToString());
          }
       }
       private void backgroundWorker5_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -859,10 +859,10 @@ namespace Demo.WindowsForms
                   {
                      hgtdata = System.IO.File.ReadAllBytes(leafoutputdir + currentfilename + ".hgt");
                   }
-                  catch (Exception d)
+                  catch (Exception ex)
                   {
                      hgtdata = new byte[2 * 1201 * 1201];
-                     Console.WriteLine(d.ToString());
+                     Console.WriteLine(ex.ToString());
                   }
                   //read next chunk of data
                   previousfilename = currentfilename;
@@ -894,9 +894,9 @@ namespace Demo.WindowsForms
                }
                incrementcount++;
             }
-            catch (Exception d)
+            catch (Exception ex)
             {
-               Console.WriteLine(d.ToString());
+               Console.WriteLine(ex.ToString());
             }
          }
          // The completion handler uses hometakeoff, so it must run after backgroundWorker4's.
@@ -1033,9 +1033,9 @@ namespace Demo.WindowsForms
                }
                incrementcount++;
             }
-            catch (Exception d)
+            catch (Exception ex)
             {
-               Console.WriteLine(d.ToString());
+               Console.WriteLine(ex.ToString());
             }
          }
          e.Result = point_data;

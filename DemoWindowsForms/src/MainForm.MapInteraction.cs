@@ -42,7 +42,7 @@ namespace Demo.WindowsForms
             Console.WriteLine("Entered staticMouseClick");
 
             double planeeldx;
-            double d2;
+            double planeelhome;
             double homeel;
             double dxel;
             double calclat, calclong;
@@ -193,8 +193,8 @@ namespace Demo.WindowsForms
             // Distance is in km and homeel is in metres, so the distance is scaled by 1000 before
             // the arctangent. The result is the elevation angle in degrees, and it can be negative
             // when the plane is below the horizon.
-            d2 = One80divPi * Math.Atan(homeel / (1000 * homeplanecalc[0]));
-            Text15.Text = $"{d2:F2}";
+            planeelhome = One80divPi * Math.Atan(homeel / (1000 * homeplanecalc[0]));
+            Text15.Text = $"{planeelhome:F2}";
 
             for (int i = 0; i < numpathpts; i++)
             {
@@ -256,15 +256,15 @@ namespace Demo.WindowsForms
 
             textBox3.Text = $"{seldist2path:F1}";
             textBox29.Text = seltimeToPath;
-            Calculate_RF_Values(homeplanedist, dxplanedist, d2, planeeldx);
+            Calculate_RF_Values(homeplanedist, dxplanedist, planeelhome, planeeldx);
 
             // HoldInvalidation is set before the marker is added, so the map repaints only once,
             // at the Refresh that follows.
             MainMap.HoldInvalidation = true;
 
             // show a "marker" on displayed location
-            double dopplerangle7 = 0;
-            double.TryParse(Text23.Text, out dopplerangle7);
+            double markerheading = 0;
+            double.TryParse(Text23.Text, out markerheading);
 
             spd = 1;
             double.TryParse(Text24.Text, out spd);
@@ -272,8 +272,8 @@ namespace Demo.WindowsForms
                 spd = 1;
 
             marker = new GMapMarkerImage2(clickposition, markerimage, 35, "Mouse1",
-                selmarkertime, "Mouse", altitude, RadarCS, false, dopplerangle7, spd,
-                clickposition, d2, planeeldx,textBox12.Text, nationality);
+                selmarkertime, "Mouse", altitude, RadarCS, false, markerheading, spd,
+                clickposition, planeelhome, planeeldx,textBox12.Text, nationality);
             // The tag has to stay -1000, because that is the value the cleanup above and the
             // flightMarkers key both depend on.
             marker.Tag = -1000; // mouseclick tag -1000
@@ -283,7 +283,7 @@ namespace Demo.WindowsForms
 
             //stop mouse for overlapping planes
             marker.ToolTipMode = MarkerTooltipMode.Never;
-            marker.setRotation((float) dopplerangle7);
+            marker.setRotation((float) markerheading);
             marker.IsHitTestVisible = true;
             marker.DisableRegionCheck = false;
             marker.IsVisible = true;
@@ -359,13 +359,13 @@ namespace Demo.WindowsForms
         /// </summary>
         private double angleDiff(double final, double initial)
         {
-            var xcome = Math.Abs(final - initial);
+            var diff = Math.Abs(final - initial);
             double answer = 0;
-            if (xcome <= 180) answer = xcome;
+            if (diff <= 180) answer = diff;
             else if (final > initial)
-                answer = (xcome - 360);
+                answer = (diff - 360);
             else
-                answer = (360 - xcome);
+                answer = (360 - diff);
             return answer;
         }
 

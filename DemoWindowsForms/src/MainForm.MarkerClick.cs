@@ -599,7 +599,7 @@ namespace Demo.WindowsForms
 					FlightRadarData planeofinterest = dataflights.Find(r => r.hex == m.Hexcode && r.fltime == m.Markertime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
 					// SingleOrDefault throws if two markers share the hex code and position, and
 					// yields key 0 if none match.
-					var KeyValue = dataflightMarkers.SingleOrDefault(k => k.Value.Hexcode == planeofinterest.hex && k.Value.Position == planeofinterest.point).Key;
+					var dataMarkerKey = dataflightMarkers.SingleOrDefault(k => k.Value.Hexcode == planeofinterest.hex && k.Value.Position == planeofinterest.point).Key;
 					selmarkertag = m.Tag.ToString();
 					selmarkertime = m.Markertime;
 					Plane = new Vector(m.Position.Lat, m.Position.Lng);
@@ -652,7 +652,7 @@ namespace Demo.WindowsForms
 
 					// The current key is stored only after the old marker is restored, so the next
 					// click restores this one.
-					dataoldmarkerkey = KeyValue;
+					dataoldmarkerkey = dataMarkerKey;
 					newdata = false;
 
 					if (!double.TryParse(HomeAltBox.Text, out homealt1)) //THIS IS OPTIONAL

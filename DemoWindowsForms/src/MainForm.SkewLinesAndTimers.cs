@@ -423,7 +423,7 @@ namespace Demo.WindowsForms
             MainMap.Overlays.Add(midcircleOverlay);
             if (skewlineson) { midcircleOverlay.IsVisibile = true; } else { midcircleOverlay.IsVisibile = false; }
         }
-        private void write_planedata(object senter, EventArgs e)             // flags the timer tick and clears the hover state after 120 seconds
+        private void write_planedata(object sender, EventArgs e)             // flags the timer tick and clears the hover state after 120 seconds
         {
             timetick = true;
             // Hover info is dropped 120 s after hovertime, measured on this timer's ticks, so it
@@ -433,7 +433,7 @@ namespace Demo.WindowsForms
                 hover = false;
             }
         }
-        private void oldflightcheck(object senter, EventArgs e)              // flags the check that removes markers or updates them if they have moved
+        private void oldflightcheck(object sender, EventArgs e)              // flags the check that removes markers or updates them if they have moved
         {
             timetick2 = true;
         }
@@ -589,7 +589,7 @@ namespace Demo.WindowsForms
                             // still updates on the next tick.
                             rig.SetFrequency(Math.Round(rigFrequency), 0x20000000);
                         }
-                        catch (Exception rgfqerr) { Console.WriteLine(rgfqerr.ToString()); }
+                        catch (Exception ex) { Console.WriteLine(ex.ToString()); }
                     }
                 }
                 catch (Exception e3) { Console.WriteLine(e3.ToString()); }

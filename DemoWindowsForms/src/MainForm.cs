@@ -456,7 +456,7 @@ namespace Demo.WindowsForms
         /// matched by UnregisterHotKey with the same id before the window handle goes away.
         /// </summary>
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "RegisterHotKey")]
-        public static extern bool RegisterHotKey(IntPtr hWnd, int id, int fsModifiers, int vlc);
+        public static extern bool RegisterHotKey(IntPtr hWnd, int id, int fsModifiers, int vk);
 
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "UnregisterHotKey")]
         public static extern bool UnregisterHotKey(IntPtr hWnd, int id);
@@ -729,7 +729,7 @@ namespace Demo.WindowsForms
         /// installer, which closes this form, or declines, in which case the downloaded file is
         /// deleted.
         /// </summary>
-        public void OnDownloadInstallerinished(DownloadInstallerInfo info)
+        public void OnDownloadInstallerFinished(DownloadInstallerInfo info)
         {
             if (info.error)
             {

@@ -450,11 +450,11 @@ namespace Demo.WindowsForms
                 string lon = "-179.0";
                 string lats = "89.0";
 
-                JsonURLData jsonTestObject = new JsonURLData();
+                JsonURLData jsonOpenSkyData = new JsonURLData();
 
-                jsonTestObject = JsonConvert.DeserializeObject<JsonURLData>(urlContents);
+                jsonOpenSkyData = JsonConvert.DeserializeObject<JsonURLData>(urlContents);
 
-                long modtime = jsonTestObject.time;
+                long modtime = jsonOpenSkyData.time;
 
                 bool doSomething = false;
 
@@ -477,13 +477,13 @@ namespace Demo.WindowsForms
                         writeURLData(urlContents);
 
                     // A reply without a "states" array (null when no aircraft are in the box) has none.
-                    jsonTestObject.states = jsonTestObject.states ?? new object[0];
-                    Console.WriteLine("DemoStuff Length of states is {0}", jsonTestObject.states.Length);
+                    jsonOpenSkyData.states = jsonOpenSkyData.states ?? new object[0];
+                    Console.WriteLine("DemoStuff Length of states is {0}", jsonOpenSkyData.states.Length);
 
-                    if (jsonTestObject.states.Length != 0)
+                    if (jsonOpenSkyData.states.Length != 0)
                         Global.noPlanesEver = false;
 
-                    foreach (var state in jsonTestObject.states)
+                    foreach (var state in jsonOpenSkyData.states)
                     {
                         getIt = false;
                         getItLon = false;

@@ -300,13 +300,13 @@ namespace PPLib
         /// <summary>
         /// Get plane data by plane name, does not have to be the *desig* plane
         /// </summary>
-        /// <param name="index">plane hex ident, e.g "450605" as given by GetDesigData(SITE_HEX);</param>
+        /// <param name="name">plane hex ident, e.g "450605" as given by GetDesigData(SITE_HEX);</param>
         /// <param name="parm">Desired parameter e.g. SITE_LAT</param>
-        public Object GetPlaneDataByName(string index, short parm)
+        public Object GetPlaneDataByName(string name, short parm)
         {
             // Only the second argument is flagged by reference. The name string is passed by
             // value.
-            object[] args = { index, parm.ToString() };
+            object[] args = { name, parm.ToString() };
             var pm = new ParameterModifier(2);
             pm[0] = false;
             pm[1] = true;
@@ -504,9 +504,9 @@ namespace PPLib
         /// <summary>
         /// Set the aircraft type for the specified hex code.
         /// </summary>
-        public bool SetPlaneTypeByHex(string hex, string reg)
+        public bool SetPlaneTypeByHex(string hex, string type)
         {
-            object[] args = { hex, reg };
+            object[] args = { hex, type };
             ParameterModifier pm = new ParameterModifier(2);
             pm[0] = true;
             pm[1] = true;
@@ -518,9 +518,9 @@ namespace PPLib
         /// <summary>
         /// Set the aircraft type for the specified registration.
         /// </summary>
-        public bool SetPlaneTypeByReg(string hex, string reg)
+        public bool SetPlaneTypeByReg(string type, string reg)
         {
-            object[] args = { hex, reg };
+            object[] args = { type, reg };
             ParameterModifier pm = new ParameterModifier(2);
             pm[0] = true;
             pm[1] = true;
@@ -558,9 +558,9 @@ namespace PPLib
         /// <summary>
         /// Set the route for the specified hex code.
         /// </summary>
-        public bool SetRouteByHex(string hex, string reg)
+        public bool SetRouteByHex(string hex, string route)
         {
-            object[] args = { hex, reg };
+            object[] args = { hex, route };
             ParameterModifier pm = new ParameterModifier(2);
             pm[0] = true;
             pm[1] = true;
@@ -572,9 +572,9 @@ namespace PPLib
         /// <summary>
         /// Set the route for the specified registration
         /// </summary>
-        public bool SetRouteByReg(string hex, string reg)
+        public bool SetRouteByReg(string route, string reg)
         {
-            object[] args = { hex, reg };
+            object[] args = { route, reg };
             ParameterModifier pm = new ParameterModifier(2);
             pm[0] = true;
             pm[1] = true;
