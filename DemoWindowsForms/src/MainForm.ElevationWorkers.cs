@@ -479,7 +479,7 @@ namespace Demo.WindowsForms
                // The elevation angle to a terrain point is the height difference in km over the
                // distance, minus a curvature drop of d/17008.365. That divisor is twice 8504.18
                // km, the 4/3 effective earth radius. The result is in degrees.
-               theta = (((((ap.Altitude - homealt1) / 1000) / ap.Distance) - (ap.Distance / 17008.36533333333)) * One80divPi);
+               theta = (((((ap.Altitude - homealt1) / 1000) / ap.Distance) - (ap.Distance / EffectiveRadioRadius)) * One80divPi);
                // Angles at or above homedxdist are skipped. homedxdist is a distance in km, so it
                // only acts as a loose upper bound here.
                if (theta > xmax && theta < homedxdist)
@@ -490,7 +490,7 @@ namespace Demo.WindowsForms
                }
             }
             // Final solution
-            xmax = ((((horizonalt / 1000) - (homealt1 / 1000)) / x) - (x / 17008.36533333333)) * One80divPi;
+            xmax = ((((horizonalt / 1000) - (homealt1 / 1000)) / x) - (x / EffectiveRadioRadius)) * One80divPi;
             textBox25.Text = string.Format("{0:F2}", xmax);
          }
          else
@@ -635,7 +635,7 @@ namespace Demo.WindowsForms
          {
             foreach (AltitudeProfile ap in resultlist)
             {
-               theta = (((((ap.Altitude - dxalt1) / 1000) / ap.Distance) - (ap.Distance / 17008.36533333333)) * One80divPi);
+               theta = (((((ap.Altitude - dxalt1) / 1000) / ap.Distance) - (ap.Distance / EffectiveRadioRadius)) * One80divPi);
                if (theta > xmax && theta < homedxdist)
                {
                   xmax = theta;
@@ -644,7 +644,7 @@ namespace Demo.WindowsForms
                }
             }
             // Final solution
-            xmax = ((((horizonalt / 1000) - (dxalt1 / 1000)) / x) - (x / 17008.36533333333)) * One80divPi;
+            xmax = ((((horizonalt / 1000) - (dxalt1 / 1000)) / x) - (x / EffectiveRadioRadius)) * One80divPi;
             textBox26.Text = string.Format("{0:F2}", xmax);
          }
          else

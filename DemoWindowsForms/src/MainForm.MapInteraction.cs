@@ -189,7 +189,7 @@ namespace Demo.WindowsForms
             Text17a.Text = $"{a:F2}";
 
             // estimate of plane elevation above horizon
-            homeel = homeplanecalc[3] - 1000 * (homeplanecalc[0] * homeplanecalc[0]) / 17008.36533333333;
+            homeel = homeplanecalc[3] - 1000 * (homeplanecalc[0] * homeplanecalc[0]) / EffectiveRadioRadius;
             // Distance is in km and homeel is in metres, so the distance is scaled by 1000 before
             // the arctangent. The result is the elevation angle in degrees, and it can be negative
             // when the plane is below the horizon.
@@ -198,10 +198,8 @@ namespace Demo.WindowsForms
 
             for (int i = 0; i < numpathpts; i++)
             {
-                // Each step is one ten-thousandth of the path, so numpathpts samples cover
-                // numpathpts/10000 of the distance. The profile spans the whole path only when
-                // numpathpts is 10000.
-                double pathdist2 = homeplanedist * ((i+1)/10000.0);
+                // Each step is one numpathpts-th of the path, so the samples cover all of it.
+                double pathdist2 = homeplanedist * ((i + 1.0) / numpathpts);
                 double[] point2 = TwoDimensionalDirectCalculation(homelat, homelong,
                     pathdist2, homeplanecalc[1]);
 
@@ -230,13 +228,13 @@ namespace Demo.WindowsForms
             Text18a.Text = $"{b:F2}";
 
             // estimate of plane elevation above horizon
-            dxel = planedxcalc[3] - 1000 * (planedxcalc[0] * planedxcalc[0]) / 17008.36533333333;
+            dxel = planedxcalc[3] - 1000 * (planedxcalc[0] * planedxcalc[0]) / EffectiveRadioRadius;
             planeeldx = One80divPi * Math.Atan(dxel / (1000 * planedxcalc[0]));
             Text26.Text = $"{planeeldx:F2}";
 
             for (int i = 0; i < numpathpts; i++)
             {
-                double pathdist2 = dxplanedist * ((i+1)/10000.0);
+                double pathdist2 = dxplanedist * ((i + 1.0) / numpathpts);
                 double[] point2 = TwoDimensionalDirectCalculation(dxlat, dxlong, pathdist2, planedxcalc[1]);
 
                 var Point2 = new AltitudeProfile(new PointLatLng(point2[0], point2[1]), pathdist2, 0);

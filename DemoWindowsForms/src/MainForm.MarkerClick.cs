@@ -324,7 +324,7 @@ namespace Demo.WindowsForms
 						// Subtracts a curvature drop that grows with the square of the distance
 						// before the elevation angle is taken. For example, at DHc[0] = 100 km it
 						// removes 1000·100²/17008.37 ≈ 588 m from DHc[3].
-						double hcurve = DHc[3] - (1000 * (DHc[0] * DHc[0]) / 17008.36533333333);
+						double hcurve = DHc[3] - (1000 * (DHc[0] * DHc[0]) / EffectiveRadioRadius);
 
 
 
@@ -334,10 +334,9 @@ namespace Demo.WindowsForms
 						double hrelelev = One80divPi * Math.Atan(hcurve / (1000 * DHc[0]));
 						for (int i = 0; i < numpathpts; i++)
 						{
-							// Point i lies at (i+1)/10000 of the station-to-plane distance along
-							// the station's azimuth. The profile therefore only reaches the
-							// aircraft when numpathpts is 10000.
-							double hdist = homeplanedist * ((i + 1) / 10000.0);
+							// Point i lies at (i+1)/numpathpts of the station-to-plane distance along
+							// the station's azimuth, so the profile reaches the aircraft.
+							double hdist = homeplanedist * ((i + 1.0) / numpathpts);
 							dirHome = TwoDimensionalDirectCalculation(homelat, homelong, hdist, DHc[1]);
 
 							rpointhome = new AltitudeProfile(new PointLatLng(dirHome[0], dirHome[1]), hdist, 0);
@@ -376,7 +375,7 @@ namespace Demo.WindowsForms
 						Text18a.Text = string.Format("{0:F2}", Math.Abs(seldxskew));
 
 
-						double DXcurve = DXc[3] - (1000 * (DXc[0] * DXc[0]) / 17008.36533333333);
+						double DXcurve = DXc[3] - (1000 * (DXc[0] * DXc[0]) / EffectiveRadioRadius);
 
 
 						double DXrelelev = One80divPi * Math.Atan(DXcurve / (1000 * DXc[0]));
@@ -386,7 +385,7 @@ namespace Demo.WindowsForms
 
 						for (int i = 0; i < numpathpts; i++)
 						{
-							double DXdist = dxplanedist * ((i + 1) / 10000.0);
+							double DXdist = dxplanedist * ((i + 1.0) / numpathpts);
 							DXdirect = TwoDimensionalDirectCalculation(dxlat, dxlong, DXdist, DXc[1]);
 
 
@@ -706,7 +705,7 @@ namespace Demo.WindowsForms
 					if (Check1a.Checked == false) Text17a.Text = string.Format("{0:F2}", Math.Abs(selhomeskew));
 
 
-					double hcurve = DHc[3] - (1000 * (DHc[0] * DHc[0]) / 17008.36533333333);
+					double hcurve = DHc[3] - (1000 * (DHc[0] * DHc[0]) / EffectiveRadioRadius);
 					double hrelelev = One80divPi * Math.Atan(hcurve / (1000 * DHc[0]));
 					if (Check1a.Checked == false) Text15.Text = string.Format("{0:F2}", hrelelev);
 
@@ -714,7 +713,7 @@ namespace Demo.WindowsForms
 
 					for (int i = 0; i < numpathpts; i++)
 					{
-						double hdist = homeplanedist * ((i + 1) / 10000.0);
+						double hdist = homeplanedist * ((i + 1.0) / numpathpts);
 						dirHome = TwoDimensionalDirectCalculation(homelat, homelong, hdist, DHc[1]);
 
 						rpointhome = new AltitudeProfile(new PointLatLng(dirHome[0], dirHome[1]), hdist, 0);
@@ -745,7 +744,7 @@ namespace Demo.WindowsForms
 					if (Check1a.Checked == false) Text18a.Text = string.Format("{0:F2}", Math.Abs(seldxskew));
 
 
-					double DXcurve = DXc[3] - (1000 * (DXc[0] * DXc[0]) / 17008.36533333333);
+					double DXcurve = DXc[3] - (1000 * (DXc[0] * DXc[0]) / EffectiveRadioRadius);
 
 
 					double DXrelelev = One80divPi * Math.Atan(DXcurve / (1000 * DXc[0]));
@@ -755,7 +754,7 @@ namespace Demo.WindowsForms
 
 					for (int i = 0; i < numpathpts; i++)
 					{
-						double DXdist = dxplanedist * ((i + 1) / 10000.0);
+						double DXdist = dxplanedist * ((i + 1.0) / numpathpts);
 						DXdirect = TwoDimensionalDirectCalculation(dxlat, dxlong, DXdist, DXc[1]);
 
 						point = new AltitudeProfile(new PointLatLng(DXdirect[0], DXdirect[1]), DXdist, 0);
@@ -870,13 +869,13 @@ namespace Demo.WindowsForms
 			double[] homesecondpoint = GreatCircleDistVincenty(homelat, homelong, planelat2, planelng2, homealttotal, planealt);
 			double homeplaneaz2 = homesecondpoint[1];
 
-			double hcurve2 = homesecondpoint[3] - (1000 * (homesecondpoint[0] * homesecondpoint[0]) / 17008.36533333333);
+			double hcurve2 = homesecondpoint[3] - (1000 * (homesecondpoint[0] * homesecondpoint[0]) / EffectiveRadioRadius);
 			double hrelelev2 = One80divPi * Math.Atan(hcurve2 / (1000 * homesecondpoint[0]));
 
 			double[] dxsecondpoint = GreatCircleDistVincenty(dxlat, dxlong, planelat2, planelng2, dxalt, planealt);
 			double dxplaneaz2 = dxsecondpoint[1];
 
-			double dxecurve2 = dxsecondpoint[3] - (1000 * (dxsecondpoint[0] * dxsecondpoint[0]) / 17008.36533333333);
+			double dxecurve2 = dxsecondpoint[3] - (1000 * (dxsecondpoint[0] * dxsecondpoint[0]) / EffectiveRadioRadius);
 			double dxrelelev2 = One80divPi * Math.Atan(dxecurve2 / (1000 * dxsecondpoint[0]));
 
 			// Same formula as dopResult[0], but using the projected point's azimuths, elevations
@@ -918,7 +917,7 @@ namespace Demo.WindowsForms
 					// formula.
 					if (rcs == 0)
 					{
-						pixelsize = MYACTION_HOTKEY_ID_Right;
+						pixelsize = 15;
 					}
 					else pixelsize = (int)Math.Round((15.0 + rcs / 3.0));
 					if (markerkey.ToString() == selmarkertag)

@@ -271,15 +271,14 @@ namespace Demo.WindowsForms
 
         /// <summary>
         /// WM_HOTKEY carries the registered hotkey id in WParam. The branches are separate ifs, not
-        /// else-if, so every id must be unique. Ids 1–9 and 16 are literals and the rest are named
-        /// constants.
+        /// else-if, so every id must be unique.
         /// </summary>
         protected override void WndProc(ref Message m)
         {
             const int WM_HOTKEY = 0x0312;
             if (m.Msg == WM_HOTKEY)
             {
-                if (m.WParam.ToInt32() == 1) //copy map position to home
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F1) //copy map position to home
                 {
                     if (form2text != null)
                     {
@@ -312,7 +311,7 @@ namespace Demo.WindowsForms
                 }
 
 
-                if (m.WParam.ToInt32() == 2) //copy map position to dx
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F2) //copy map position to dx
                 {
                     if (form2text != null)
                     {
@@ -342,7 +341,7 @@ namespace Demo.WindowsForms
 
                 // Looks up the terrain altitude under the map position without changing home or
                 // DX.
-                if (m.WParam.ToInt32() == 3) //altitude of map position
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F3) //altitude of map position
                 {
                     if (form2text != null)
                     {
@@ -364,7 +363,7 @@ namespace Demo.WindowsForms
                     }
                 }
 
-                if (m.WParam.ToInt32() == 4) //last altitude check
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F4) //last altitude check
                 {
                     // Shows the last altitude lookup. Nothing happens until altposition has been
                     // set.
@@ -377,7 +376,7 @@ namespace Demo.WindowsForms
                     }
                 }
 
-                if (m.WParam.ToInt32() == 6) //tool tips off
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F6) //tool tips off
                 {
                     if (button9state == true)
                     {
@@ -401,7 +400,7 @@ namespace Demo.WindowsForms
                     }
                 }
 
-                if (m.WParam.ToInt32() == 5) //tool tips on
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F5) //tool tips on
                 {
                     if (button9state == true)
                     {
@@ -424,7 +423,7 @@ namespace Demo.WindowsForms
                     }
                 }
 
-                if (m.WParam.ToInt32() == 7) //airframe lookup
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F7) //airframe lookup
                 {
                     if (button9state == true)
                     {
@@ -449,7 +448,7 @@ namespace Demo.WindowsForms
                     }
                 }
 
-                if (m.WParam.ToInt32() == 8) //airline lookup
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F8) //airline lookup
                 {
                     if (button9state == true)
                     {
@@ -469,7 +468,7 @@ namespace Demo.WindowsForms
                     }
                 }
 
-                if (m.WParam.ToInt32() == 9) //key capture help
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F9) //key capture help
                 {
                     if (button9state == true)
                     {
@@ -496,7 +495,7 @@ namespace Demo.WindowsForms
                     }
                 }
 
-                // Up and Down copy only the latitude, while Right and the left key (id 16) copy
+                // Up and Down copy only the latitude, while Right and Left copy
                 // only the longitude, each into its own box on secondForm.
                 if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_Up)
                 {
@@ -534,7 +533,7 @@ namespace Demo.WindowsForms
                     }
                 }
 
-                if (m.WParam.ToInt32() == 16) //left
+                if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_Left) //left
                 {
                     if (button9state == true)
                     {
@@ -663,7 +662,7 @@ namespace Demo.WindowsForms
                     }
                 }
 
-                // The same single-point lookup as id 3, but run on backgroundWorker7, so it is not
+                // The same single-point lookup as F3, but run on backgroundWorker7, so it is not
                 // blocked while backgroundWorker3 is busy.
                 if (m.WParam.ToInt32() == MYACTION_HOTKEY_ID_F4_Alt)
                 {

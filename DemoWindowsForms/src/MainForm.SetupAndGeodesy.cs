@@ -376,7 +376,7 @@ namespace Demo.WindowsForms
             var profile = new List<AltitudeProfile>();
             for (int i = 0; i < numpathpts; i++)
             {
-                double dist = homedxdist * ((i + 1) / 10000.0);
+                double dist = homedxdist * ((i + 1.0) / numpathpts);
                 double[] p = TwoDimensionalDirectCalculation(homelat, homelong, dist, homedxbearing);
                 profile.Add(new AltitudeProfile(new PointLatLng(p[0], p[1]), dist, 0));
             }

@@ -601,7 +601,7 @@ namespace Demo.WindowsForms
             // 3000 ms.
             if (flightMarkers.Count > 1500) { displayclock2.Interval = 20000; }
             else if (flightMarkers.Count > 1000) { displayclock2.Interval = 15000; }
-            else if (flightMarkers.Count > 500) { displayclock2.Interval = numpathpts; }
+            else if (flightMarkers.Count > 500) { displayclock2.Interval = 10000; }
             else if (flightMarkers.Count > 250) { displayclock2.Interval = 5000; }
             else if (flightMarkers.Count > 100) { displayclock2.Interval = 3000; }
             else { displayclock2.Interval = 1000; }

@@ -106,7 +106,7 @@ namespace Demo.WindowsForms
         /// The 4/3 effective Earth radius, about 8504.18 km (6378.137 × 4 / 3), used for radio
         /// paths so that a bent line of sight can be treated as straight.
         /// </summary>
-        private const double RadioRadius = 6378.137 * 4.0 / 3.0;
+        private const double RadioRadius = RadiusEarth * 4.0 / 3.0;
         /// <summary>
         /// Multiply radians by this to get degrees; for example, π/2 × 57.2958 gives 90.
         /// </summary>
@@ -552,7 +552,7 @@ namespace Demo.WindowsForms
         /// One80divPi.
         /// </summary>
         private const double PI = 3.14159265359;
-        private const double TWOPI = (2 * 3.14159265359);
+        private const double TWOPI = (2 * PI);
         private const double DE2RA = 0.01745329252;
         private const double RA2DE = 57.2957795129;
         /// <summary>
@@ -563,7 +563,7 @@ namespace Demo.WindowsForms
         /// <summary>
         /// The same radius as ERAD, given in metres.
         /// </summary>
-        private const double ERADM = 6378135.0;               /* aeq in m  */
+        private const double ERADM = ERAD * 1000.0;               /* aeq in m  */
         private const double AVG_ERAD = 6371.0;           /* average earth radius in KM */
         /// <summary>
         /// WGS-84 flattening, about 0.0033528; this is the ellipsoid term where the Earth is not
