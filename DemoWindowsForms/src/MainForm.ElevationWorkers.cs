@@ -108,9 +108,9 @@ namespace Demo.WindowsForms
                   int cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  // Samples are big-endian signed 16-bit values: the high byte comes first. Going
-                  // through ushort keeps the sign bit, so 0x80 0x00 reads as -32768.
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  // Samples are big-endian signed 16-bit values: the high byte comes first. The cast
+                  // to Int16 keeps the sign bit, so 0x80 0x00 reads as -32768.
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -125,7 +125,7 @@ namespace Demo.WindowsForms
                   int cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -153,8 +153,7 @@ namespace Demo.WindowsForms
          {
             Close();
          }
-         var resultlist = new List<AltitudeProfile>();
-         resultlist = (List<AltitudeProfile>)e.Result;
+         var resultlist = (List<AltitudeProfile>)e.Result;
          foreach (AltitudeProfile wp in resultlist)
          {
             // -32768 is the SRTM void value, where there is no data for that cell; it is shown as
@@ -272,7 +271,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -286,7 +285,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -310,8 +309,7 @@ namespace Demo.WindowsForms
          {
             Close();
          }
-         var resultlist = new List<AltitudeProfile>();
-         resultlist = (List<AltitudeProfile>)e.Result;
+         var resultlist = (List<AltitudeProfile>)e.Result;
          foreach (AltitudeProfile wp in resultlist)
          {
             if (wp.Altitude != -32768)
@@ -425,7 +423,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -439,7 +437,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -464,14 +462,13 @@ namespace Demo.WindowsForms
             Close();
          }
          // Calculate takeoff angle with fixed search region tied to geodesic parameters
-         var resultlist = new List<AltitudeProfile>();
          // -20 degrees is the starting floor for the search; any profile point giving a higher
          // angle replaces it.
          double theta = -20;
          double horizonalt = 0;
          double x = 0;
          double xmax = -20;
-         resultlist = (List<AltitudeProfile>)e.Result;
+         var resultlist = (List<AltitudeProfile>)e.Result;
          if (!manParamBox.Checked)
          {
             foreach (AltitudeProfile ap in resultlist)
@@ -585,7 +582,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -599,7 +596,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -624,13 +621,12 @@ namespace Demo.WindowsForms
             Close();
          }
 
-         var resultlist = new List<AltitudeProfile>();
          double theta = -20;
          double horizonalt = 0;
          double x = 0;
          double xmax = -20;
          // Calculate takeoff angle with fixed search region tied to geodesic parameters
-         resultlist = (List<AltitudeProfile>)e.Result;
+         var resultlist = (List<AltitudeProfile>)e.Result;
          if (!manParamBox.Checked)
          {
             foreach (AltitudeProfile ap in resultlist)
@@ -874,7 +870,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -888,7 +884,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -914,14 +910,13 @@ namespace Demo.WindowsForms
          {
             Close();
          }
-         var resultlist = new List<AltitudeProfile>();
-         resultlist = (List<AltitudeProfile>)e.Result;
+         var resultlist = (List<AltitudeProfile>)e.Result;
          foreach (AltitudeProfile wp in resultlist)
          {
             if (wp.Altitude != -32768)
             {
                MidAltBox.Text = wp.Altitude.ToString("F0");
-               midpointalt = Convert.ToDouble(wp.Altitude);
+               midpointalt = wp.Altitude;
             }
             else
             {
@@ -1013,7 +1008,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }
@@ -1027,7 +1022,7 @@ namespace Demo.WindowsForms
                   cellxy = (celly + cellx) * 2;
                   bytes[0] = hgtdata[cellxy];
                   bytes[1] = hgtdata[cellxy + 1];
-                  short cellvalue = (Int16)((ushort)(bytes[0] << 8) | bytes[1]);
+                  short cellvalue = (Int16)((bytes[0] << 8) | bytes[1]);
                   cells.Add(cellvalue);
                   pt.Altitude = cellvalue;
                }

@@ -140,9 +140,8 @@ namespace Demo.WindowsForms
                 heading = 0;
             if(!double.TryParse(Text19.Text, out var altsel)) 
                 altsel = 0;
-            double newFormAlt = altsel;
             PointLatLng SelLocinter = simpleintersection(clickposition, heading).Item1;
-            double[] seldistcalc = GreatCircleDistVincenty(clickposition.Lat, clickposition.Lng, SelLocinter.Lat, SelLocinter.Lng, newFormAlt, newFormAlt);
+            double[] seldistcalc = GreatCircleDistVincenty(clickposition.Lat, clickposition.Lng, SelLocinter.Lat, SelLocinter.Lng, altsel, altsel);
 
             seldist2path = seldistcalc[0];
             if (spd != 0)
@@ -172,7 +171,7 @@ namespace Demo.WindowsForms
             }
 
             var homeplanecalc = GreatCircleDistVincenty(homelat, homelong,
-                clickposition.Lat, clickposition.Lng, homealttotal, newFormAlt);
+                clickposition.Lat, clickposition.Lng, homealttotal, altsel);
             calclat = Convert.ToDouble(Text14.Text, CultureInfo.InvariantCulture);
             calclong = Convert.ToDouble(Text16.Text, CultureInfo.InvariantCulture);
             Text32.Text = LatLong2Maidenhead(calclat, calclong);
@@ -216,7 +215,7 @@ namespace Demo.WindowsForms
             }
 
             var planedxcalc = GreatCircleDistVincenty(dxlat, dxlong, clickposition.Lat, clickposition.Lng,
-                dxalt, newFormAlt);
+                dxalt, altsel);
 
             dxplanedist = planedxcalc[0];
             Text8.Text = $"{dxplanedist:F1}";
@@ -249,7 +248,7 @@ namespace Demo.WindowsForms
 
             // calculate distance from middle point to destination
             double[] pointmid = GreatCircleDistVincenty(midpointlat, midpointlong, clickposition.Lat,
-                clickposition.Lng, midpointalt, newFormAlt);
+                clickposition.Lng, midpointalt, altsel);
             textBox11.Text = $"{pointmid[0]:F1}";
 
             textBox3.Text = $"{seldist2path:F1}";

@@ -264,10 +264,7 @@ namespace Demo.WindowsForms
 						}
 
 
-						DateTime markertime;
-						markertime = m.Markertime;
 						selCalcTime = DateTime.UtcNow;
-						selCalcTime.Subtract(markertime);
 
 						PointLatLng pathCalcPoint;
 						pathCalcPoint = simpleintersection(m.Position, m.Bearing).Item1;
@@ -664,14 +661,8 @@ namespace Demo.WindowsForms
 						dxalt1 = 0;
 					}
 
-					PointLatLng ThisPoint;
-
-					ThisPoint = new PointLatLng(m.Position.Lat, m.Position.Lng);
-
-
-
 					PointLatLng pathCalcPoint;
-					pathCalcPoint = simpleintersection(ThisPoint, m.Bearing).Item1;
+					pathCalcPoint = simpleintersection(m.Position, m.Bearing).Item1;
 					double[] distResultPath = GreatCircleDistVincenty(m.Position.Lat, m.Position.Lng, pathCalcPoint.Lat, pathCalcPoint.Lng, m.Altitude, m.Altitude);
 					seldist2path = distResultPath[0];
 					double timeToPath = seldist2path / ((m.Speed == 0 ? 1 : m.Speed) / 1000); // a zero speed counts as 1 m/s, as for a Ctrl+click

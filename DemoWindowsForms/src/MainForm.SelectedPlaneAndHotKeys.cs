@@ -59,15 +59,13 @@ namespace Demo.WindowsForms
                     // a non-numeric tag throws out of the loop.
                     foreach (KeyValuePair<int, GMapMarkerImage2> kvp in flightMarkers.Where(kvp => kvp.Key != int.Parse(selmarkertag)))
                     {
-                        TimeSpan diff = DateTime.UtcNow - kvp.Value.Markertime;
-                        double difference = diff.TotalSeconds;
+                        double difference = (DateTime.UtcNow - kvp.Value.Markertime).TotalSeconds;
                         // Position is always re-derived from InitPos and the time since
                         // Markertime, not stepped from the current Position, so repeated calls
                         // don't pile up error. The distance is seconds × Speed / 1000: 60 s at 250
                         // gives 15.
                         double[] atpd = TwoDimensionalDirectCalculation(kvp.Value.InitPos.Lat, kvp.Value.InitPos.Lng, difference * kvp.Value.Speed / 1000, kvp.Value.Bearing);
-                        PointLatLng newpos = new PointLatLng(atpd[0], atpd[1]);
-                        kvp.Value.Position = newpos;
+                        kvp.Value.Position = new PointLatLng(atpd[0], atpd[1]);
                     }
                 }
                 DateTime timeAtEnd = DateTime.UtcNow;
@@ -725,11 +723,10 @@ namespace Demo.WindowsForms
                 Close();
             }
 
-            List<AltitudeProfile> sampleArray = new List<AltitudeProfile>();
             // The -20 starting values act as a floor: a sample has to beat it to count as the
             // horizon.
             double newDev, fvalEL1, newDEV1, fvalEL2, tempHome = -20.0d, tempDx = -20.0d, tempAlt = 0.0d, tempDist = 0.0d, tempAlt2 = 0.0d, tempDist2 = 0.0d, tempVal = -20.0d, tempVal2 = -20.0d;
-            sampleArray = (List<AltitudeProfile>)e.Result;
+            List<AltitudeProfile> sampleArray = (List<AltitudeProfile>)e.Result;
             chart1.Series[0].Points.Clear();
             chart1.Series[1].Points.Clear();
             chart1.Series[2].Points.Clear();

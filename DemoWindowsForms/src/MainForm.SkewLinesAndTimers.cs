@@ -107,8 +107,7 @@ namespace Demo.WindowsForms
             intersectpoint.Lng = xinter;
             bool intercept = true;
             if (Double.IsNaN(yinter)) { intercept = false; } else if (Double.IsNaN(xinter)) { intercept = false; }
-            Tuple<PointLatLng, bool> Tin = new Tuple<PointLatLng, bool>(intersectpoint, intercept);
-            return Tin;
+            return new Tuple<PointLatLng, bool>(intersectpoint, intercept);
         }
 
         /// <summary>
@@ -565,8 +564,7 @@ namespace Demo.WindowsForms
                     {
                         drawEstimatedDoppler(selectedDopplerCounter, newestSelDopplerGlobal);
 
-                        Tuple<double, double> holder = new Tuple<double, double>(selectedDopplerCounter, newestSelDopplerGlobal);
-                        DopplerList.Add(holder);
+                        DopplerList.Add(new Tuple<double, double>(selectedDopplerCounter, newestSelDopplerGlobal));
                         oldDoppler = newestSelDopplerGlobal;       //not currently in use, could be used to implement wideband correction, time delay differences, or dispersion
                         selectedDopplerCounter++;
                     }
@@ -631,11 +629,9 @@ namespace Demo.WindowsForms
                         // A missing or non-numeric selmarkertag, or a key not in flightMarkers,
                         // throws here. The exception is logged and no plane is moved this tick.
                         var pm = flightMarkers[Int32.Parse(selmarkertag)];
-                        var time1 = DateTime.UtcNow - pm.Markertime;
-                        double seconds = time1.TotalSeconds;
+                        double seconds = (DateTime.UtcNow - pm.Markertime).TotalSeconds;
                         double[] gmcalc2 = TwoDimensionalDirectCalculation(pm.InitPos.Lat, pm.InitPos.Lng, seconds * pm.Speed / 1000, pm.Bearing);
-                        PointLatLng gmcalc3 = new PointLatLng(gmcalc2[0], gmcalc2[1]);
-                        pm.Position = gmcalc3;
+                        pm.Position = new PointLatLng(gmcalc2[0], gmcalc2[1]);
                         quickSelCalcAsync(selmarkertag, seconds);
                     }
                     catch (Exception e1) { Console.WriteLine(e1.ToString()); }

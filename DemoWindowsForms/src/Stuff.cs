@@ -201,9 +201,7 @@ namespace Demo.WindowsForms
                 bool getIt = false;
                 bool getItLon = false;
 
-                JsonADSBExchData jsonADSBExchData = new JsonADSBExchData();
-
-                jsonADSBExchData = JsonConvert.DeserializeObject<JsonADSBExchData>(urlContents);
+                JsonADSBExchData jsonADSBExchData = JsonConvert.DeserializeObject<JsonADSBExchData>(urlContents);
 
                 long prelimTime = jsonADSBExchData.now;
                 Console.WriteLine("prelimTime is {0}", prelimTime);
@@ -266,7 +264,7 @@ namespace Demo.WindowsForms
                         string myhex = ((string)(fieldData.hex)).Replace("~", "").ToUpper();
                         // A six digit hex id fits in Int32; Convert.ToInt32 throws on null, so an
                         // entry without a hex field stops the whole loop.
-                        flight.Id = Convert.ToInt32(myhex, 16); ;
+                        flight.Id = Convert.ToInt32(myhex, 16);
                         flight.hex = myhex;
                         flight.name = flight.Id.ToString(CultureInfo.InvariantCulture);
 
@@ -274,7 +272,6 @@ namespace Demo.WindowsForms
 
                         if (lat >= minlat & lat <= maxlat)
                         {
-                            var dummy = Convert.ToString(lat);
                             getIt = true;
                         }
 
@@ -282,7 +279,6 @@ namespace Demo.WindowsForms
 
                         if (lng >= minlon & lng <= maxlon)
                         {
-                            var dummy = Convert.ToString(lng);
                             getItLon = true;
                         }
 
@@ -450,9 +446,7 @@ namespace Demo.WindowsForms
                 string lon = "-179.0";
                 string lats = "89.0";
 
-                JsonURLData jsonOpenSkyData = new JsonURLData();
-
-                jsonOpenSkyData = JsonConvert.DeserializeObject<JsonURLData>(urlContents);
+                JsonURLData jsonOpenSkyData = JsonConvert.DeserializeObject<JsonURLData>(urlContents);
 
                 long modtime = jsonOpenSkyData.time;
 
@@ -540,7 +534,7 @@ namespace Demo.WindowsForms
                         // (double)states[5] is the longitude value
                         try
                         {
-                            states.longitude = (double)((double)(stateData[5]));
+                            states.longitude = (double)(stateData[5]);
                         }
                         catch
                         {
@@ -553,7 +547,7 @@ namespace Demo.WindowsForms
                         // (double)states[6] is the latitude value
                         try
                         {
-                            states.latitude = (double)((double)(stateData[6]));
+                            states.latitude = (double)(stateData[6]);
                         }
                         catch
                         {
@@ -563,7 +557,7 @@ namespace Demo.WindowsForms
                         // (double)states[7] is the baro_altitude value
                         try
                         {
-                            states.baro_altitude = (double)((double)(stateData[7]));
+                            states.baro_altitude = (double)(stateData[7]);
                         }
                         catch
                         {
@@ -583,7 +577,7 @@ namespace Demo.WindowsForms
                         // (double)states[9] is the velocity value
                         try
                         {
-                            states.velocity = (double)((double)(stateData[9]));
+                            states.velocity = (double)(stateData[9]);
                         }
                         catch
                         {
@@ -593,7 +587,7 @@ namespace Demo.WindowsForms
                         // (double)states[10] is the true_track value
                         try
                         {
-                            states.true_track = (double)((double)(stateData[10]));
+                            states.true_track = (double)(stateData[10]);
                         }
                         catch
                         {
@@ -603,7 +597,7 @@ namespace Demo.WindowsForms
                         // (double)states[11] is the vertical_rate value
                         try
                         {
-                            states.vertical_rate = (double)((double)(stateData[11]));
+                            states.vertical_rate = (double)(stateData[11]);
                         }
                         catch
                         {
@@ -756,7 +750,6 @@ namespace Demo.WindowsForms
 
                         if (lat >= minlat & lat <= maxlat)
                         {
-                            var dummy = Convert.ToString(lat);
                             getIt = true;
                         }
 
@@ -764,7 +757,6 @@ namespace Demo.WindowsForms
 
                         if (longit >= minlon & longit <= maxlon)
                         {
-                            var dummy = Convert.ToString(longit);
                             getItLon = true;
                         }
 
@@ -775,8 +767,7 @@ namespace Demo.WindowsForms
 
                         // Altitude in feet becomes metres, and speed in knots becomes m/s with the
                         // 0.51444 factor.
-                        double f = float.Parse(pieces[5], CultureInfo.InvariantCulture) * (0.3048);
-                        flight.altitude = f;
+                        flight.altitude = float.Parse(pieces[5], CultureInfo.InvariantCulture) * (0.3048);
                         double g = float.Parse(pieces[6], CultureInfo.InvariantCulture);
                         flight.bearing = (int)Math.Round(g);
                         double h = float.Parse(pieces[7], CultureInfo.InvariantCulture);
@@ -789,8 +780,7 @@ namespace Demo.WindowsForms
 
                         flight.fltime = dseconds.ToString();
 
-                        string atype = "Unknown";
-                        atype = pieces[14].ToUpper().Trim();
+                        string atype = pieces[14].ToUpper().Trim();
                         // A type code that is not alphanumeric, or shorter than two characters, is
                         // replaced by "Unknown".
                         if (rgx.IsMatch(atype) == false || (atype.Length < 2)) { atype = "Unknown"; }
@@ -866,8 +856,7 @@ namespace Demo.WindowsForms
                     {
                         // This takes the text after the first "=" up to ";", which is the session
                         // id only when PHPSESSID is the first cookie in the header.
-                        cookies = cookies.Split('=')[1].Split(';')[0];
-                        ret = cookies;
+                        ret = cookies.Split('=')[1].Split(';')[0];
                     }
                 }
 

@@ -117,7 +117,7 @@ namespace PPLib
 
             ParameterModifier[] mods = { pm };
 
-            return (Object)(PPObject.GetType().InvokeMember("GetAllPlaneData", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null));
+            return PPObject.GetType().InvokeMember("GetAllPlaneData", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null);
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace PPLib
             pm[0] = true;
             ParameterModifier[] mods = { pm };
 
-            return (Object)(PPObject.GetType().InvokeMember("GetDesigData", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null));
+            return PPObject.GetType().InvokeMember("GetDesigData", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace PPLib
             pm[0] = true;
             ParameterModifier[] mods = { pm };
 
-            return ((Object)PPObject.GetType().InvokeMember("GetDisplayParameter", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null));
+            return PPObject.GetType().InvokeMember("GetDisplayParameter", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace PPLib
 
             ParameterModifier[] mods = { pm };
 
-            return ((Object)PPObject.GetType().InvokeMember("GetNoPosPlaneData", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null));
+            return PPObject.GetType().InvokeMember("GetNoPosPlaneData", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null);
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace PPLib
             pm[1] = true;
             ParameterModifier[] mods = { pm };
 
-            return ((Object)PPObject.GetType().InvokeMember("GetPlaneData", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null));
+            return PPObject.GetType().InvokeMember("GetPlaneData", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null);
         }
 
         /// <summary>
@@ -312,7 +312,7 @@ namespace PPLib
             pm[1] = true;
             var mods = new[] { pm };
 
-            return ((Object)PPObject.GetType().InvokeMember("GetPlaneDataByName", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null));
+            return PPObject.GetType().InvokeMember("GetPlaneDataByName", BindingFlags.InvokeMethod, null, PPObject, args, mods, null, null);
         }
 
         public void GetPlaneInfoFile(string s)
@@ -615,9 +615,6 @@ namespace PPLib
 
             for (int i = 0; i < numPlanes; i++)
             {
-                P[i] = new PlanePlotterData();
-                // The object made on the line above is replaced straight away by the one ReadData
-                // returns.
                 P[i] = ReadData(0, i);
             }
 
@@ -634,7 +631,6 @@ namespace PPLib
 
             for (int i = 0; i < numPlanes; i++)
             {
-                P[i] = new PlanePlotterData();
                 P[i] = ReadData(2, i);
             }
 
@@ -655,7 +651,6 @@ namespace PPLib
 
             for (int i = 0; i < numPlanes; i++)
             {
-                P[i] = new PlanePlotterData();
                 P[i] = ReadData(1, i);
             }
 
