@@ -20,7 +20,7 @@ namespace DemoWindowsForms.Tests
 {
     public class LiveAircraftTests
     {
-        // Job 3 from each source, and job 7 joined to it: the live markers raise the midpoint alarm.
+        // Live aircraft from each source; the live markers raise the midpoint alarm.
         [Theory]
         [InlineData("OpenSky")]
         [InlineData("ADSBExchange")]
@@ -202,7 +202,7 @@ namespace DemoWindowsForms.Tests
             }
         }
 
-        // Job 7's rule: alarm 1 for a plane near the midpoint, alarm 2 only for one also inside both stations' wedges.
+        // The alarm rule: alarm 1 for a plane near the midpoint, alarm 2 only for one also inside both stations' wedges.
         [Fact]
         public void AlarmsFlagPlanesNearTheMidpointAndInsideTheSkewWedge()
         {

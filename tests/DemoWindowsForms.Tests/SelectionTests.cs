@@ -16,7 +16,7 @@ using static System.Math;
 namespace DemoWindowsForms.Tests
 {
     /// <summary>
-    /// Jobs 4-6 on a known geometry at the equator: home (0, 10.12) at 100 m, DX (0, 10.92) at
+    /// Selection, Ctrl+click and the clock tick on a known geometry at the equator: home (0, 10.12) at 100 m, DX (0, 10.92) at
     /// 300 m, an aircraft at (0.2, 10.52), 250 m/s heading south (180) towards the path midpoint.
     /// Near the equator a degree is a·π/180 km east and a(1-e²)·π/180 km north, so each box is
     /// checked against plane trigonometry in those kilometres.
