@@ -184,8 +184,8 @@ namespace Demo.WindowsForms
             // Home - Plane path
             homePlaneAz = homeplanecalc[1];
 
-            double a = Math.Abs(angleDiff(homedxbearing, homePlaneAz));
-            Text17a.Text = $"{a:F2}";
+            double homeskew = Math.Abs(angleDiff(homedxbearing, homePlaneAz));
+            Text17a.Text = $"{homeskew:F2}";
 
             // estimate of plane elevation above horizon
             homeel = homeplanecalc[3] - 1000 * (homeplanecalc[0] * homeplanecalc[0]) / EffectiveRadioRadius;
@@ -223,8 +223,8 @@ namespace Demo.WindowsForms
             dxPlaneRevBearing = planedxcalc[2];
             dxPlaneAz = planedxcalc[1];
 
-            double b = Math.Abs(angleDiff(dxheading, dxPlaneAz));
-            Text18a.Text = $"{b:F2}";
+            double dxskew = Math.Abs(angleDiff(dxheading, dxPlaneAz));
+            Text18a.Text = $"{dxskew:F2}";
 
             // estimate of plane elevation above horizon
             dxel = planedxcalc[3] - 1000 * (planedxcalc[0] * planedxcalc[0]) / EffectiveRadioRadius;
@@ -300,13 +300,13 @@ namespace Demo.WindowsForms
             // Points are taken only when heading and speed are filled in and Text19 is not "0".
             if (Text23.Text != "" && Text24.Text != "" && Text19.Text != "0")
             {
-                double x = 0;
-                double.TryParse(Text23.Text, out x);
-                double x2 = 0;
-                double.TryParse(Text24.Text, out x2);
+                double heading = 0;
+                double.TryParse(Text23.Text, out heading);
+                double speed = 0;
+                double.TryParse(Text24.Text, out speed);
                 dopplerPt.Add(new ScatterPoint(xvalue, estDoppler));
-                headingPt.Add(new ScatterPoint(xvalue, x));
-                speedPt.Add(new ScatterPoint(xvalue, x2));
+                headingPt.Add(new ScatterPoint(xvalue, heading));
+                speedPt.Add(new ScatterPoint(xvalue, speed));
                 // When longDop is off, each series is trimmed to its 90 newest points, oldest
                 // first. The background colour shows which mode is active.
                 if (!longDop)

@@ -768,10 +768,10 @@ namespace Demo.WindowsForms
                         // Altitude in feet becomes metres, and speed in knots becomes m/s with the
                         // 0.51444 factor.
                         flight.altitude = float.Parse(pieces[5], CultureInfo.InvariantCulture) * (0.3048);
-                        double g = float.Parse(pieces[6], CultureInfo.InvariantCulture);
-                        flight.bearing = (int)Math.Round(g);
-                        double h = float.Parse(pieces[7], CultureInfo.InvariantCulture);
-                        flight.speed = h * (0.51444);
+                        double heading = float.Parse(pieces[6], CultureInfo.InvariantCulture);
+                        flight.bearing = (int)Math.Round(heading);
+                        double knots = float.Parse(pieces[7], CultureInfo.InvariantCulture);
+                        flight.speed = knots * (0.51444);
                         // The last-seen time must match exactly "yyyy-MM-dd HH:mm:ss"; it is
                         // turned into whole seconds since 1970 with no time zone conversion.
                         diff = DateTime.ParseExact(pieces[8], "yyyy-MM-dd HH:mm:ss",
@@ -796,7 +796,7 @@ namespace Demo.WindowsForms
                         flight.RCS = 1;
                         // Unlike the online sources, this branch uses no altitude floor and needs
                         // speed strictly above zero.
-                        if (getIt && getItLon && h > 0)
+                        if (getIt && getItLon && knots > 0)
                         {
                             combo.Add(flight); // add to list
                         }
